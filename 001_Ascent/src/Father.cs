@@ -18,6 +18,7 @@ namespace Ascent
 
 		ScriptedSequence brotherScene;
 		ScriptedSequence playerScene;
+		ScriptedSequence currentScript;
 
 		public override void AddedToGame ()
 		{

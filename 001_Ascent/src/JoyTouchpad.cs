@@ -20,7 +20,7 @@ namespace Ascent
 
         public float GetValue(PixInputManager inputManager)
         {
-            return (axisType == EJoyToucpadAxisType.XAxis ? pad.XAxis : pad.YAxis);
+            return (axisType == EJoyToucpadAxisType.Horizontal ? pad.XAxis : pad.YAxis);
         }
 
         JoyTouchpad pad;

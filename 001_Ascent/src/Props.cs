@@ -225,7 +225,7 @@ namespace Ascent
 				if (PixGameBase.InputManager.WasPressed("Action"))
 				{
 					PixGame.Instance.PlaySound("MenuMove");
-					InGameState.Instance.ShowPopup(message, PixGame.Instance.GetImage("SignBackdrop"), null);
+					InGameState.Instance.ShowPopup(message, PixGame.Instance.GetImage("SignBackdrop"), (Action)null);
 				}
 
 				// CH 2: Show context alert

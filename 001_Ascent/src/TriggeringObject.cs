@@ -108,7 +108,7 @@ namespace Ascent
         {
             base.SetProperties(properties);
 
-            properties.TryGetProperty("SwitchBackSeconds", ref switchBackSeconds);
+            properties.TryGetProperty("SwitchBackSeconds", out switchBackSeconds);
         }
 
         public override void Trigger()

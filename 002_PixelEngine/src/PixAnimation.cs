@@ -166,6 +166,27 @@ namespace PixelEngine
         }
 
         /// <summary>
+        /// Create a new sequence that holds its first frame and does not loop
+        /// </summary>
+        public void AddSequence(
+                string name,
+                int[] frames)
+        {
+            AddSequence(name, frames, 0, false, null);
+        }
+
+        /// <summary>
+        /// Create a new sequence that stops at its last frame
+        /// </summary>
+        public void AddSequence(
+                string name,
+                int[] frames,
+                float animationSpeed)
+        {
+            AddSequence(name, frames, animationSpeed, false, null);
+        }
+
+        /// <summary>
         /// Create a new sequence in this sheet
         /// </summary>
         /// <param name="name">Name of the sequence</param>

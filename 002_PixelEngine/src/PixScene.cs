@@ -230,6 +230,11 @@ namespace PixelEngine
             gameHost.DrawImage(image, x, y, depth, color, scale);
         }
 
+        public void DrawImageAbsolute(PixImage image, float x, float y, float depth, ref Rectangle srcRect, PixColor color)
+        {
+            DrawImageAbsolute(image, x, y, depth, ref srcRect, color, 1);
+        }
+
         public void DrawImageAbsolute(PixImage image, float x, float y, float depth, ref Rectangle srcRect, PixColor color, float scale)
         {
             // A source rectangle larger than the image is drawn by tiling the image

@@ -1,0 +1,10 @@
+namespace PixelEngine
+{
+    public enum ECreditFadeState
+    {
+        In,
+        Show,
+        Out,
+        Between
+    }
+}

@@ -1,0 +1,8 @@
+namespace PixelEngine
+{
+    public enum EGamePad
+    {
+        Left,
+        Right
+    }
+}

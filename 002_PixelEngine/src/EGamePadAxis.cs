@@ -1,0 +1,8 @@
+namespace PixelEngine
+{
+    public enum EGamePadAxis
+    {
+        LeftRight,
+        UpDown
+    }
+}

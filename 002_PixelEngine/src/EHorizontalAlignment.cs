@@ -1,0 +1,11 @@
+namespace PixelEngine
+{
+    public enum EHorizontalAlignment
+    {
+        Left,
+        Right,
+        Center,
+        Stretch,
+        Absolute
+    }
+}

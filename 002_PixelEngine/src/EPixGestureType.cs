@@ -1,0 +1,9 @@
+namespace PixelEngine
+{
+    public enum EPixGestureType
+    {
+        Tap,
+        Move,
+        Flick
+    }
+}

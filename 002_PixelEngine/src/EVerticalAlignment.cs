@@ -1,0 +1,12 @@
+namespace PixelEngine
+{
+    public enum EVerticalAlignment
+    {
+        Top,
+        Bottom,
+        Center,
+        Stretch,
+        Absolute,
+        Middle = Center
+    }
+}

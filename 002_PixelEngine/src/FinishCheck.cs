@@ -1,0 +1,4 @@
+namespace PixelEngine
+{
+    public delegate bool FinishCheck(ScriptedSequence sequence);
+}

@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public interface ICollisionReceiver
+    {
+        void Collide(PixCollidableObject otherObject);
+    }
+}

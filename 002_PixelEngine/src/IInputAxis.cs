@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public interface IInputAxis
+    {
+        float GetValue(PixInputManager inputManager);
+    }
+}

@@ -1,0 +1,8 @@
+namespace PixelEngine
+{
+    public interface IPixObjectPool
+    {
+        PixObject ObtainPixObject();
+        void ReleasePixObject(PixObject obj);
+    }
+}

@@ -1,0 +1,8 @@
+namespace PixelEngine
+{
+    public interface IUISelectable
+    {
+        bool IsHighLighted { get; set; }
+        void Select();
+    }
+}

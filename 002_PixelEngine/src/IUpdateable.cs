@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public interface IUpdateable
+    {
+        void Update(float secondsElapsed);
+    }
+}

@@ -1,0 +1,7 @@
+namespace TileLib
+{
+    public interface ILevelPropertyObject
+    {
+        void SetProperties(LevelObjectProperties properties);
+    }
+}

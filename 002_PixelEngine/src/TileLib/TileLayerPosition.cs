@@ -1,0 +1,8 @@
+namespace TileLib
+{
+    public struct TileLayerPosition
+    {
+        public int TX;
+        public int TY;
+    }
+}

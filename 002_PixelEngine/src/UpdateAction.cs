@@ -1,0 +1,4 @@
+namespace PixelEngine
+{
+    public delegate void UpdateAction(float secondsElapsed);
+}

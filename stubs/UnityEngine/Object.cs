@@ -1,0 +1,94 @@
+// A stand-in for the Unity engine, which can't be had here: the base objects and components the
+// game calls, doing only the plain work.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name { get; set; }
+    }
+
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+
+        public Transform transform
+        {
+            get { return gameObject.transform; }
+        }
+
+        /// <summary>
+        /// Calls the named method of this component, public or not, as Unity sends its messages.
+        /// </summary>
+        public void SendMessage(string methodName, object value = null)
+        {
+            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (method == null) return;
+            method.Invoke(this, method.GetParameters().Length == 0 ? null : new object[] { value });
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+    }
+
+    public class Transform : Component
+    {
+        public Vector3 position { get; set; }
+    }
+
+    public class GameObject : Object
+    {
+        private readonly List<Component> components = new List<Component>();
+
+        public GameObject() : this("GameObject")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            transform = new Transform();
+            transform.gameObject = this;
+        }
+
+        public Transform transform { get; private set; }
+
+        public T AddComponent<T>() where T : Component
+        {
+            T component = (T)Activator.CreateInstance(typeof(T), true);
+            component.gameObject = this;
+            components.Add(component);
+            return component;
+        }
+
+        public T GetComponent<T>() where T : Component
+        {
+            foreach (Component component in components)
+                if (component is T found) return found;
+            return null;
+        }
+    }
+
+    public class Camera : Behaviour
+    {
+        private static Camera main;
+
+        public static Camera mainCamera
+        {
+            get
+            {
+                if (main == null) main = new GameObject("Main Camera").AddComponent<Camera>();
+                return main;
+            }
+        }
+    }
+}

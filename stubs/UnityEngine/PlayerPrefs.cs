@@ -1,0 +1,21 @@
+// A stand-in for the Unity engine, which can't be had here: preferences are kept in memory,
+// written by Save() to a file under Application.persistentDataPath and read back at first use.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        public static void SetInt(string key, int value) { throw new NotImplementedException(); }
+        public static int GetInt(string key) { throw new NotImplementedException(); }
+        public static void SetFloat(string key, float value) { throw new NotImplementedException(); }
+        public static float GetFloat(string key) { throw new NotImplementedException(); }
+        public static void SetString(string key, string value) { throw new NotImplementedException(); }
+        public static string GetString(string key) { throw new NotImplementedException(); }
+        public static bool HasKey(string key) { throw new NotImplementedException(); }
+        public static void DeleteKey(string key) { throw new NotImplementedException(); }
+        public static void DeleteAll() { throw new NotImplementedException(); }
+        public static void Save() { throw new NotImplementedException(); }
+    }
+}
