@@ -47,6 +47,115 @@ namespace Ascent
         /// must be popped with it.
         /// </summary>
         Stack<UIElement> popups;
+
+        /// <summary>
+        /// Builds the menu once, in LoadContent: the outline holds the menu on the left and the
+        /// ability icons with the shrine count on the right. Popups are added to the full-screen
+        /// dock above it.
+        /// </summary>
+        private PauseMenuState()
+            : base()
+        {
+            // Icons of abilities not yet earned are drawn dark. ImageElement ignores the colour's
+            // alpha, so the dimming is in the colour itself.
+            hiddenColor = new PixColor(64, 64, 64, 255);
+            popups = new Stack<UIElement>();
+            abilityImages = new Dictionary<String, ImageElement>();
+
+            dock = new Dock();
+            dock.HorizontalAlignment = EHorizontalAlignment.Stretch;
+            dock.VerticalAlignment = EVerticalAlignment.Stretch;
+
+            // The outline is made before its contents so it draws beneath them.
+            NinePatch outline = new NinePatch(PixGame.Instance.GetImage("PauseMenuOutline"));
+            outline.HorizontalAlignment = EHorizontalAlignment.Center;
+            outline.VerticalAlignment = EVerticalAlignment.Center;
+            dock.Children.Add(outline);
+
+            HorizontalStack contents = new HorizontalStack();
+            contents.HorizontalPadding = PixGame.PixelScale * 5;
+            contents.VerticalPadding = PixGame.PixelScale * 5;
+            outline.Child = contents;
+
+            List<GameMenuItem> items = new List<GameMenuItem>();
+            items.Add(new GameMenuItem { Name = "Resume", SelectAction = Close });
+            items.Add(new GameMenuItem { Name = "Map", SelectAction = GoToMap });
+
+            // The options state is added only on platforms that have options to set.
+            if (AscentGame.DoScreenConfiguration || AscentGame.UseTouchInput)
+            {
+                items.Add(new GameMenuItem { Name = "Options", SelectAction = GoToOptions });
+            }
+
+            aboutDisplay = new GameMenuItem { Name = "About", SelectAction = GoToAbout };
+            items.Add(aboutDisplay);
+
+            // Always built; UpdateMenu shows it only in the trial.
+            buyNow = new GameMenuItem { Name = "Buy Now", SelectAction = BuyNow };
+            items.Add(buyNow);
+
+            if (AppStore.CanOpenURLs)
+            {
+                moreGames = new GameMenuItem { Name = "More Games", SelectAction = PixGame.Instance.ShowWebsite };
+                items.Add(moreGames);
+
+                rateGame = new GameMenuItem { Name = "Rate", SelectAction = RateGame };
+                items.Add(rateGame);
+            }
+
+            items.Add(new GameMenuItem { Name = "Restart", SelectAction = ConfirmRestart });
+            items.Add(new GameMenuItem { Name = "Exit", SelectAction = ConfirmExit });
+
+            // No exit action: Update handles MenuBack, which suspends instead on Amazon.
+            pauseMenu = new GameMenu(items, null);
+            contents.Children.Add(pauseMenu);
+
+            VerticalStack statusStack = new VerticalStack();
+            statusStack.HorizontalPadding = PixGame.PixelScale * 5;
+            statusStack.VerticalAlignment = EVerticalAlignment.Center;
+            contents.Children.Add(statusStack);
+
+            currentAbilityStack = new HorizontalStack();
+            currentAbilityStack.HorizontalAlignment = EHorizontalAlignment.Center;
+            statusStack.Children.Add(currentAbilityStack);
+
+            // The names are the save keys the abilities are stored under.
+            AddIcon("Boots");
+            AddIcon("Gloves");
+            AddIcon("Slingshot");
+            AddIcon("Water");
+            AddIcon("Earth");
+            AddIcon("Air");
+
+            shrineText = new TextBlock();
+            shrineText.HorizontalAlignment = EHorizontalAlignment.Center;
+            shrineText.VerticalPadding = PixGame.PixelScale * 3;
+            statusStack.Children.Add(shrineText);
+
+            Element = dock;
+        }//End constructor
+
+        private void BuyNow()
+        {
+            PixGame.Instance.OpenUrl(GetStoreUrl(AppStore.UpsellAppID));
+        }
+
+        private void RateGame()
+        {
+            PixGame.Instance.OpenUrl(GetStoreUrl(AppStore.AppID));
+        }
+
+        /// <summary>
+        /// The store listing of an app, in the address form each Android store opens.
+        /// </summary>
+        private static string GetStoreUrl(string appId)
+        {
+            if (AppStore.StoreType == EAppStore.Amazon)
+            {
+                return "amzn://apps/android?p=" + appId;
+            }
+            return "market://details?id=" + appId;
+        }
                
         public void UpdateMenu()
         {

@@ -4,6 +4,10 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
+        /// <summary>
+        /// Seconds, from the sound file's header.
+        /// </summary>
+        public float length { get; set; }
     }
 
     public class AudioSource : Behaviour
@@ -20,23 +24,38 @@ namespace UnityEngine
 
         public float pan { get; set; }
 
-        public bool isPlaying { get; private set; }
+        private bool playing;
+        private float startTime;
+
+        /// <summary>
+        /// True from Play until the clip's length has passed on Time.time (or for ever when
+        /// looping), Pause or Stop.
+        /// </summary>
+        public bool isPlaying
+        {
+            get
+            {
+                if (playing && !loop && (clip == null || Time.time - startTime >= clip.length)) playing = false;
+                return playing;
+            }
+        }
 
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
+            startTime = Time.time;
             Debug.Log("play " + (clip == null ? "(none)" : clip.name) + " volume " + volume.ToString("0.##") + (loop ? " loop" : ""));
         }
 
         public void Pause()
         {
-            isPlaying = false;
+            playing = false;
         }
 
         public void Stop()
         {
             if (isPlaying) Debug.Log("stop " + (clip == null ? "(none)" : clip.name));
-            isPlaying = false;
+            playing = false;
         }
     }
 }

@@ -21,13 +21,25 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls the named method of this component, public or not, as Unity sends its messages.
+        /// Calls the named method of this component, public or not and also when a base class
+        /// declares it privately, as Unity sends its messages. A method taking one argument gets
+        /// value; one taking none is called without it. Its exceptions come out unwrapped.
         /// </summary>
         public void SendMessage(string methodName, object value = null)
         {
-            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo method = null;
+            for (Type type = GetType(); type != null && method == null; type = type.BaseType)
+            {
+                foreach (MethodInfo candidate in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (candidate.Name != methodName || candidate.GetParameters().Length > 1) continue;
+                    // With a value, prefer the overload that takes it.
+                    if (method == null || (value != null) == (candidate.GetParameters().Length == 1)) method = candidate;
+                }
+            }
             if (method == null) return;
-            method.Invoke(this, method.GetParameters().Length == 0 ? null : new object[] { value });
+            object[] arguments = method.GetParameters().Length == 0 ? null : new object[] { value };
+            method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, arguments, null);
         }
     }
 

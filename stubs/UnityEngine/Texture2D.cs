@@ -1,6 +1,8 @@
 // A stand-in for the Unity engine, which can't be had here: a texture that keeps its pixels,
 // stored as Unity stores them, the bottom row first.
 using System;
+using System.IO;
+using StbImageWriteSharp;
 
 namespace UnityEngine
 {
@@ -65,6 +67,49 @@ namespace UnityEngine
 
         public void Apply()
         {
+        }
+
+        /// <summary>
+        /// The pixels as a PNG file (RGBA, top row first as PNG has it).
+        /// </summary>
+        public byte[] EncodeToPNG()
+        {
+            byte[] data = new byte[width * height * 4];
+            for (int y = 0; y < height; y++)
+            {
+                int source = (height - 1 - y) * width;
+                int destination = y * width * 4;
+                for (int x = 0; x < width; x++)
+                {
+                    Color c = pixels[source + x];
+                    int i = destination + x * 4;
+                    data[i] = ToByte(c.r);
+                    data[i + 1] = ToByte(c.g);
+                    data[i + 2] = ToByte(c.b);
+                    data[i + 3] = ToByte(c.a);
+                }
+            }
+
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new ImageWriter().WritePng(data, width, height, ColorComponents.RedGreenBlueAlpha, stream);
+                return stream.ToArray();
+            }
+        }//End method EncodeToPNG
+
+        /// <summary>
+        /// The pixel array itself, bottom row first, for the stand-in's drawing (no copy).
+        /// </summary>
+        internal Color[] Pixels
+        {
+            get { return pixels; }
+        }
+
+        private static byte ToByte(float value)
+        {
+            if (value <= 0f) return 0;
+            if (value >= 1f) return 255;
+            return (byte)(value * 255f + 0.5f);
         }
     }
 }

@@ -1,12 +1,27 @@
 using System;
+using System.Collections.Generic;
 using PixelEngine;
 
 namespace TileLib
 {
+    /// <summary>
+    /// What a level object name in the room files stands for: the type to construct (or, when
+    /// there is none, an action that builds the object) and the image the editor shows for it.
+    /// </summary>
     public class LevelObjectDefinition
     {
-        public static void AddDefinition(string name, LevelObjectDefinition definition) { throw new NotImplementedException(); }
-        public static LevelObjectDefinition GetDefinition(string name) { throw new NotImplementedException(); }
+        private static Dictionary<string, LevelObjectDefinition> definitions = new Dictionary<string, LevelObjectDefinition>();
+
+        public static void AddDefinition(string name, LevelObjectDefinition definition)
+        {
+            definitions[name] = definition;
+        }
+
+        public static LevelObjectDefinition GetDefinition(string name)
+        {
+            return definitions[name];
+        }
+
         public Type ObjectType { get; set; }
         public string ImageName { get; set; }
         public int ImageSpriteWidth { get; set; }

@@ -1,12 +1,82 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml.Serialization;
 
 namespace TileLib
 {
+    /// <summary>
+    /// One key/value pair of a level object; the value is element text so line breaks survive.
+    /// </summary>
+    public class LevelObjectProperty
+    {
+        private string key;
+        public string Key
+        {
+            get { return key; }
+            set { key = value; }
+        }
+
+        private string value;
+        public string Value
+        {
+            get { return this.value; }
+            set { this.value = value; }
+        }
+    }//End class LevelObjectProperty
+
+    /// <summary>
+    /// A level object's properties, serialised as
+    /// &lt;Properties&gt;&lt;Property&gt;&lt;Key/&gt;&lt;Value/&gt;&lt;/Property&gt;...&lt;/Properties&gt;.
+    /// </summary>
     public class LevelObjectProperties
     {
-        public string GetProperty(string name) { throw new NotImplementedException(); }
-        public bool PropertyExists(string name) { throw new NotImplementedException(); }
-        public bool TryGetProperty(string name, out int value) { throw new NotImplementedException(); }
-        public bool TryGetProperty(string name, out float value) { throw new NotImplementedException(); }
+        private List<LevelObjectProperty> propertyList = new List<LevelObjectProperty>();
+        [XmlElement("Property")]
+        public List<LevelObjectProperty> PropertyList
+        {
+            get { return propertyList; }
+            set { propertyList = value; }
+        }
+
+        /// <summary>
+        /// Null when the key is missing.
+        /// </summary>
+        public string GetProperty(string name)
+        {
+            foreach (LevelObjectProperty property in propertyList)
+            {
+                if (property.Key == name)
+                    return property.Value;
+            }
+            return null;
+        }
+
+        public bool PropertyExists(string name)
+        {
+            foreach (LevelObjectProperty property in propertyList)
+            {
+                if (property.Key == name)
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Invariant culture; 0 and false when the key is missing or not a number.
+        /// </summary>
+        public bool TryGetProperty(string name, out int value)
+        {
+            value = 0;
+            string text = GetProperty(name);
+            return text != null && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+        }
+
+        public bool TryGetProperty(string name, out float value)
+        {
+            value = 0;
+            string text = GetProperty(name);
+            return text != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+        }
     }//End class LevelObjectProperties
 }

@@ -1,16 +1,126 @@
 using System;
 using System.Collections.Generic;
+using PixelEngine;
 
 namespace TileLib
 {
+    /// <summary>
+    /// A tile sheet: one image cut into TileWidth x TileHeight tiles (scaled pixels), numbered row
+    /// by row (index = row * Columns + column), plus the animated runs along its rows.
+    /// </summary>
     public class TileSet
     {
-        public static void AddTileSet(string name, TileSet tileSet) { throw new NotImplementedException(); }
-        public static TileSet GetTileSet(string name) { throw new NotImplementedException(); }
-        public static void UpdateTileSets(float secondsElapsed) { throw new NotImplementedException(); }
-        public string ImageName { get; set; }
-        public int TileWidth { get; set; }
-        public int TileHeight { get; set; }
+        private static Dictionary<string, TileSet> tileSets = new Dictionary<string, TileSet>();
+
+        public static void AddTileSet(string name, TileSet tileSet)
+        {
+            tileSets[name] = tileSet;
+        }
+
+        public static TileSet GetTileSet(string name)
+        {
+            return tileSets[name];
+        }
+
+        /// <summary>
+        /// Advances the animation clocks of every tile set; all tiles of a run show the same frame.
+        /// </summary>
+        public static void UpdateTileSets(float secondsElapsed)
+        {
+            foreach (TileSet tileSet in tileSets.Values)
+            {
+                foreach (TileAnimation animation in tileSet.TileAnimations)
+                {
+                    animation.Update(secondsElapsed);
+                }
+            }
+        }
+
+        private string imageName;
+        public string ImageName
+        {
+            get { return imageName; }
+            set
+            {
+                imageName = value;
+                image = null;
+                mask = null;
+            }
+        }
+
+        private int tileWidth;
+        public int TileWidth
+        {
+            get { return tileWidth; }
+            set { tileWidth = value; }
+        }
+
+        private int tileHeight;
+        public int TileHeight
+        {
+            get { return tileHeight; }
+            set { tileHeight = value; }
+        }
+
         public List<TileAnimation> TileAnimations { get; private set; } = new List<TileAnimation>();
+
+        private PixImage image;
+        /// <summary>
+        /// Resolved on first use, so the tile set can be registered before its image is loaded.
+        /// </summary>
+        public PixImage Image
+        {
+            get
+            {
+                if (image == null)
+                {
+                    image = PixGame.Instance.GetImage(imageName);
+                }
+                return image;
+            }
+        }
+
+        private PixMask mask;
+        /// <summary>
+        /// The whole image's pixels, cached once and shared by every layer using this set.
+        /// </summary>
+        public PixMask Mask
+        {
+            get
+            {
+                if (mask == null)
+                {
+                    mask = new PixMask(Image);
+                }
+                return mask;
+            }
+        }
+
+        public int Columns
+        {
+            get { return Image.Width / tileWidth; }
+        }
+
+        /// <summary>
+        /// The tile index actually shown for a stored tile index: a tile inside an animated run
+        /// shows the run's current frame.
+        /// </summary>
+        public int GetDisplayedTile(int tile)
+        {
+            int columns = Columns;
+            int column = tile % columns;
+            int row = tile / columns;
+
+            foreach (TileAnimation animation in TileAnimations)
+            {
+                if (row == animation.YTileOffset && column >= animation.XTileOffsetStart &&
+                    column < animation.XTileOffsetStart + animation.NumFrames)
+                {
+                    return row * columns + animation.XTileOffsetStart + animation.CurrentFrame;
+                }
+            }
+
+            return tile;
+        }
     }//End class TileSet
 }
