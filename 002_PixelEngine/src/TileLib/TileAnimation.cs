@@ -14,7 +14,7 @@ namespace TileLib
         private float seconds = 0;
 
         private int currentFrame = 0;
-        public int CurrentFrame
+        internal int CurrentFrame
         {
             get { return currentFrame; }
         }

@@ -40,12 +40,7 @@ namespace TileLib
         public string ImageName
         {
             get { return imageName; }
-            set
-            {
-                imageName = value;
-                image = null;
-                mask = null;
-            }
+            set { imageName = value; }
         }
 
         private int tileWidth;
@@ -68,7 +63,7 @@ namespace TileLib
         /// <summary>
         /// Resolved on first use, so the tile set can be registered before its image is loaded.
         /// </summary>
-        public PixImage Image
+        internal PixImage Image
         {
             get
             {
@@ -84,7 +79,7 @@ namespace TileLib
         /// <summary>
         /// The whole image's pixels, cached once and shared by every layer using this set.
         /// </summary>
-        public PixMask Mask
+        internal PixMask Mask
         {
             get
             {
@@ -96,7 +91,7 @@ namespace TileLib
             }
         }
 
-        public int Columns
+        internal int Columns
         {
             get { return Image.Width / tileWidth; }
         }
@@ -105,7 +100,7 @@ namespace TileLib
         /// The tile index actually shown for a stored tile index: a tile inside an animated run
         /// shows the run's current frame.
         /// </summary>
-        public int GetDisplayedTile(int tile)
+        internal int GetDisplayedTile(int tile)
         {
             int columns = Columns;
             int column = tile % columns;
