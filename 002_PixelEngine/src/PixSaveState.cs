@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Text;
 
 using UnityEngine;
@@ -9,8 +11,17 @@ namespace PixelEngine
     /// </summary>
     public static class PixSaveState
     {
+        /// <summary>
+        /// PlayerPrefs can't list its keys, so the keys set through here are kept, each after a
+        /// letter for its type, under one more key. Save keeps a copy of the stored values, which
+        /// Load puts back, e.g. after DeleteAll.
+        /// </summary>
+        private const string KeyListName = "PixSaveState.Keys";
+        private static Dictionary<string, object> stored;
+
         public static void SetInt(string prefName, int value)
         {
+            Remember(prefName, 'i');
             PlayerPrefs.SetInt(prefName, value);
         }
 
@@ -27,11 +38,13 @@ namespace PixelEngine
 
         public static void SetBool(string prefName, bool value)
         {
+            Remember(prefName, 'i');
             PlayerPrefs.SetInt(prefName, value ? 1 : 0);
         }
 
         public static void SetFloat(string prefName, float value) 
         {
+            Remember(prefName, 'f');
             PlayerPrefs.SetFloat(prefName, value);
         }
 
@@ -42,6 +55,7 @@ namespace PixelEngine
 
         public static void SetString(string prefName, string value)
         {
+            Remember(prefName, 's');
             PlayerPrefs.SetString(prefName, value);
         }
 
@@ -65,10 +79,52 @@ namespace PixelEngine
             PlayerPrefs.DeleteAll();
         }
 
+        /// <summary>
+        /// The first load finds the values Unity has already read; later loads put back what the
+        /// last Save stored.
+        /// </summary>
         public static void Load()
         {
+            if (stored == null)
+            {
+                stored = ReadStored();
+                return;
+            }
 
+            foreach (KeyValuePair<string, object> entry in stored)
+            {
+                string prefName = entry.Key.Substring(1);
+                if (entry.Value is int) SetInt(prefName, (int)entry.Value);
+                else if (entry.Value is float) SetFloat(prefName, (float)entry.Value);
+                else SetString(prefName, (string)entry.Value);
+            }
         }//End method Load
+
+        private static Dictionary<string, object> ReadStored()
+        {
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            foreach (string entry in PlayerPrefs.GetString(KeyListName).Split('\n'))
+            {
+                string prefName = entry.Length > 1 ? entry.Substring(1) : null;
+                if (prefName == null || !PlayerPrefs.HasKey(prefName)) continue;
+
+                if (entry[0] == 'i') values[entry] = PlayerPrefs.GetInt(prefName);
+                else if (entry[0] == 'f') values[entry] = PlayerPrefs.GetFloat(prefName);
+                else values[entry] = PlayerPrefs.GetString(prefName);
+            }
+
+            return values;
+        }//End method ReadStored
+
+        private static void Remember(string prefName, char type)
+        {
+            string entry = type + prefName;
+            string keys = PlayerPrefs.GetString(KeyListName);
+            if (Array.IndexOf(keys.Split('\n'), entry) < 0)
+            {
+                PlayerPrefs.SetString(KeyListName, keys.Length == 0 ? entry : keys + "\n" + entry);
+            }
+        }//End method Remember
 
         //write data to the file
         public static void Save()
@@ -76,7 +132,7 @@ namespace PixelEngine
             // Writes to disk. Without this call, changes may be lost if the app stops
             // unexpectedly.
             PlayerPrefs.Save();
-
+            stored = ReadStored();
         }//End method Save
 
         /// <summary>

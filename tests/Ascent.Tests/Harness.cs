@@ -19,8 +19,8 @@ namespace Ascent.Tests
         public static AscentUnityHost Host;
         public static List<string> Boot = new List<string>();
         public static int LogoEndFrame = -1;
-        public static int IntroStartFrame;
         public static bool TitleShown;
+        public static string Caption;
 
         public GameFixture()
         {
@@ -39,10 +39,11 @@ namespace Ascent.Tests
             int start = G.Frame;
             G.StepUntil(() => PixGame.Instance.CurrentGameState.Name == "InGame", 700);
             LogoEndFrame = G.Frame - start;
-            IntroStartFrame = G.Frame;
-            // Captions: three skips reach the logo and its prompt; the fourth press starts.
-            for (int i = 0; i < 3; i++) G.Tap(KeyCode.Return, 20);
-            TitleShown = G.Texts().Contains("Tap to Start");
+            // Captions: three presses skip to the logo and its prompt; the fourth starts a new game.
+            G.Tap(KeyCode.Return, 20);
+            Caption = G.SceneText();
+            for (int i = 0; i < 2; i++) G.Tap(KeyCode.Return, 20);
+            TitleShown = G.Objects<PixText>().Any(t => t.Text == "Tap to Start");
             G.Tap(KeyCode.Return, 5);
             Boot.AddRange(Debug.Lines);
         }
@@ -60,6 +61,7 @@ namespace Ascent.Tests
     {
         public static int Frame;
         static List<KeyValuePair<KeyCode, bool>> pending = new List<KeyValuePair<KeyCode, bool>>();
+        static Touch[] touches = new Touch[0];
 
         public static AscentGame Game { get { return AscentGame.Instance; } }
         public static InGameState InGame { get { return InGameState.Instance; } }
@@ -75,6 +77,8 @@ namespace Ascent.Tests
                 Input.BeginFrame();
                 foreach (KeyValuePair<KeyCode, bool> k in pending) Input.SetKey(k.Key, k.Value);
                 pending.Clear();
+                Input.SetTouches(touches);
+                touches = new Touch[0];
                 GameFixture.Host.SendMessage("Update");
                 Graphics.BeginFrame();
                 GameFixture.Host.SendMessage("OnGUI");
@@ -101,6 +105,22 @@ namespace Ascent.Tests
             Up(key); Step(settle);
         }
 
+        /// <summary>One finger for the next frame; x, y in screen pixels from the top left.</summary>
+        public static void Touch(TouchPhase phase, float x, float y)
+        {
+            Touch t = new Touch();
+            t.fingerId = 1;
+            t.phase = phase;
+            t.position = new UnityEngine.Vector2(x, Screen.height - y);
+            touches = new Touch[] { t };
+        }
+
+        public static void TapAt(float x, float y)
+        {
+            Touch(TouchPhase.Began, x, y); Step();
+            Touch(TouchPhase.Ended, x, y); Step(2);
+        }
+
         public static void Hold(KeyCode key, int frames)
         {
             Down(key); Step(frames);
@@ -125,6 +145,9 @@ namespace Ascent.Tests
 
         public static string AllText() { return string.Join("\n", Texts()); }
 
+        /// <summary>Texts drawn in the scene (captions, chapter text).</summary>
+        public static string SceneText() { return string.Join("\n", Objects<PixText>().Select(t => t.Text)); }
+
         static void Collect(UIElement e, List<string> texts)
         {
             if (e == null || !e.Visible) return;
@@ -134,12 +157,21 @@ namespace Ascent.Tests
             if (e is UIElementWrapper) Collect((e as UIElementWrapper).Child, texts);
         }
 
+        /// <summary>Live pixel particles (deaths, breaking ledges, geysers).</summary>
+        public static int Particles()
+        {
+            var field = typeof(PixelParticleSystem).GetField("particleSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            return ((PixParticleSystem)field.GetValue(InGame.PixelParticleSystem)).ActiveParticles.Count();
+        }
+
         /// <summary>Objects of the current room in the scene.</summary>
         public static List<T> Objects<T>()
         {
             var field = typeof(PixScene).GetField("objects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            IEnumerable<PixObject> all = (IEnumerable<PixObject>)field.GetValue(PixGame.Instance.Scene);
-            return all.OfType<T>().ToList();
+            List<T> found = new List<T>();
+            foreach (PixObject o in (ThreadSafeList<PixObject>)field.GetValue(PixGame.Instance.Scene))
+                if (o is T) found.Add((T)(object)o);
+            return found;
         }
 
         /// <summary>
@@ -151,11 +183,20 @@ namespace Ascent.Tests
         {
             pending.Clear();
             Input.Reset();
+            touches = new Touch[0];
             while (InGame.NumPopups > 0) InGame.ClosePopup();
             while (State != "InGame") PixGame.Instance.PopGameState();
             InGame.CloseText();
+            // A hero who just died is still counting down to his respawn; let it finish.
+            StepUntil(() => Player.Visible, 100);
+            // At the title (after an ending) no room is current yet: start one first.
+            for (int i = 0; i < 20 && Game.CurrentRoom == null; i++) Tap(KeyCode.Return, 2);
             InGame.RestartGame(true);
-            foreach (string k in keys) PixSaveState.SetInt(k, 1);
+            foreach (string k in keys)
+            {
+                string[] kv = k.Split('=');
+                PixSaveState.SetInt(kv[0], kv.Length > 1 ? int.Parse(kv[1]) : 1);
+            }
             if (roomX >= 0)
             {
                 TileLib.LevelObjectInstance hero = Game.Rooms[roomX, roomY].LevelObjects.First(o => o.DefinitionName == "Hero");
