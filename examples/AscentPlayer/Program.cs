@@ -25,9 +25,9 @@ namespace AscentPlayer
             int width = 960;
             int height = 540;
             float dpi = 160f;
-            int frames = 600;
+            int frames = 800;
             string scriptPath = Path.Combine(AppContext.BaseDirectory, "start.txt");
-            string saveList = "60,300,599";
+            string saveList = "150,250,300,720,799";
             string outDir = "frames";
             string dataDir = null;
 
