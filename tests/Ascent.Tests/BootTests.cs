@@ -30,8 +30,8 @@ namespace Ascent.Tests
         /// <summary>
         /// Other screen heights through the example: 400 gives scale 2 (Small art), 700 scale 4
         /// (Large art). The title logo (128 art px wide, drawn at scale * 0.75) shows the scale.
-        /// The default script skips the logo at frame 20 (J2's skip): only then is "Air" heard
-        /// by frame 140.
+        /// The default script skips the logo at frame 200 (J2's skip): only then is "Air" heard
+        /// by frame 320.
         /// </summary>
         [Theory]
         [InlineData(400, 2)]
@@ -46,7 +46,7 @@ namespace Ascent.Tests
             if (!File.Exists(player))
                 player = Path.Combine(dir, "..", "..", "..", "..", "..", "examples", "AscentPlayer", "bin", config, Path.GetFileName(dir), "AscentPlayer.dll");
             string outDir = Path.Combine(Path.GetTempPath(), "ascent-frames-" + height);
-            ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + player + "\" --height " + height + " --frames 140 --save 130 --out \"" + outDir + "\"");
+            ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + player + "\" --height " + height + " --frames 320 --save 310 --out \"" + outDir + "\"");
             info.RedirectStandardOutput = true;
             info.RedirectStandardError = true;
             Process p = Process.Start(info);
@@ -55,7 +55,7 @@ namespace Ascent.Tests
             Assert.True(p.ExitCode == 0, output + p.StandardError.ReadToEnd());
             Assert.Contains("play Air", output);
 
-            ImageResult frame = ImageResult.FromMemory(File.ReadAllBytes(Path.Combine(outDir, "frame-130.png")), ColorComponents.RedGreenBlueAlpha);
+            ImageResult frame = ImageResult.FromMemory(File.ReadAllBytes(Path.Combine(outDir, "frame-310.png")), ColorComponents.RedGreenBlueAlpha);
             int logoHeight = (int)(40 * scale * 0.75f);
             int row = (int)((height - logoHeight) * 0.35f) + logoHeight / 2;
             int x0 = frame.Width / 2;
