@@ -63,6 +63,8 @@ namespace PixelEngine
             Children.Add(valueStack);
 
             valueText = new OptionsMenuValueText(valueIsTouchable);
+            // Centred in the row like the buttons beside it; its text is only as tall as a line.
+            valueText.VerticalAlignment = EVerticalAlignment.Center;
             if (!valueIsTouchable)
             {
                 valueStack.Children.Add(valueText);

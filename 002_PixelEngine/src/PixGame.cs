@@ -89,8 +89,9 @@ namespace PixelEngine
         }//End method LoadContent
 
         /// <summary>
-        /// The current state updates (unless paused and it doesn't update when paused), then the
-        /// scene unless paused, then the user interface.
+        /// The user interface updates first, so a dialog or menu that takes an input clears it
+        /// before the state sees it; then the current state (unless paused and it doesn't update
+        /// when paused), then the scene unless paused.
         /// </summary>
         public virtual void Update(float secondsElapsed)
         {
@@ -98,6 +99,8 @@ namespace PixelEngine
             TotalSecondsElapsed += secondsElapsed;
 
             UpdateMusic(secondsElapsed);
+
+            UserInterface.Update(secondsElapsed);
 
             PixGameState state = CurrentGameState;
             if (state != null && (!paused || state.UpdateWhenPaused))
@@ -114,8 +117,6 @@ namespace PixelEngine
             {
                 Scene.Update(secondsElapsed);
             }
-
-            UserInterface.Update(secondsElapsed);
         }//End method Update
 
         /// <summary>

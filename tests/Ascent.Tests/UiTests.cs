@@ -58,6 +58,13 @@ namespace Ascent.Tests
             Assert.Equal("InGame", G.State);
             Assert.False(PixGame.Instance.Paused);
 
+            // "No" (MenuBack) closes only the question: the dialog takes the key before the menu.
+            PauseMenuSelect(7);
+            G.Tap(KeyCode.Escape, 5);
+            Assert.Equal("PauseMenu", G.State);
+            Assert.DoesNotContain("Are you sure you want to restart?", G.AllText());
+            G.Tap(KeyCode.Tab, 5);
+
             PauseMenuSelect(7);
             Assert.Contains("Are you sure you want to restart?", G.AllText());
             G.Tap(KeyCode.Space, 5);
