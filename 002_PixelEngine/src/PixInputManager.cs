@@ -100,11 +100,9 @@ namespace PixelEngine
             AddMapping("MenuBack", new KeyMapping(PixInputKey.Escape, PixInputKey.Back));
             AddMapping("MenuBack", new ButtonMapping(Buttons.B));
 
-            // Space is the game's Action key (the pad's Y), which opens popups, so it doesn't
-            // also close them: the keys stand for the pad's A and B.
-            AddMapping("Continue", new KeyMapping(PixInputKey.Enter, PixInputKey.X));
+            AddMapping("Continue", new KeyMapping(PixInputKey.Enter, PixInputKey.Space, PixInputKey.X));
             AddMapping("Continue", new ButtonMapping(Buttons.A));
-            AddMapping("ContinueOrBack", new KeyMapping(PixInputKey.Enter, PixInputKey.X, PixInputKey.Escape, PixInputKey.Back));
+            AddMapping("ContinueOrBack", new KeyMapping(PixInputKey.Enter, PixInputKey.Space, PixInputKey.X, PixInputKey.Escape, PixInputKey.Back));
             AddMapping("ContinueOrBack", new ButtonMapping(Buttons.A, Buttons.B));
 
             // Skips speech and cut scenes.

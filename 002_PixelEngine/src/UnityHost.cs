@@ -70,7 +70,7 @@ public class UnityHost : UnityEngine.MonoBehaviour
     public bool IsTrialMode
     {
         get { return isTrialMode; }
-        set { isTrialMode = value; }
+        protected set { isTrialMode = value; }
     }
 
     private int screenWidth;
@@ -164,9 +164,12 @@ public class UnityHost : UnityEngine.MonoBehaviour
         game.Update(secondsElapsed);
     }//End method Update
 
+    /// <summary>
+    /// Unity calls OnGUI for layout and input events too; the game draws once, in the repaint.
+    /// </summary>
     private void OnGUI()
     {
-        if (game == null) return;
+        if (game == null || UnityEngine.Event.current.type != UnityEngine.EventType.Repaint) return;
 
         draws.Clear();
         drawingInterface = false;

@@ -102,7 +102,7 @@ namespace Ascent.Tests
         [Fact]
         public void J15_ShrinesGrantPowersAndTheLastLesserShrineSendsHome()
         {
-            // Kneel with the pad's Y (Action): the keyboard's Space also closes the popup (J17).
+            // Kneel with the pad's Y (Action).
             G.Restart(9, 2);
             G.Place(1050, 585);
             G.Step(2);
