@@ -49,9 +49,9 @@ namespace Ascent
         Stack<UIElement> popups;
 
         /// <summary>
-        /// Builds the menu once, in LoadContent: the outline holds the menu on the left and the
-        /// ability icons with the shrine count on the right. Popups are added to the full-screen
-        /// dock above it.
+        /// Builds the menu once, the first time Instance is used (today in LoadContent, when the
+        /// game adds the state): the outline holds the menu on the left and the ability icons with
+        /// the shrine count on the right. Popups are added to the full-screen dock above it.
         /// </summary>
         private PauseMenuState()
             : base()

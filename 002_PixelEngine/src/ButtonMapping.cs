@@ -12,6 +12,13 @@ namespace PixelEngine
     {
         private const float DirectionThreshold = 0.5f;
 
+        // The sticks alone. GamePadAxis reads the D-pad only in place of a stick at exactly 0, not
+        // on its own, so the D-pad directions read their axes themselves.
+        private static GamePadAxis leftStickX = new GamePadAxis(EGamePad.Left, EGamePadAxis.LeftRight, false);
+        private static GamePadAxis leftStickY = new GamePadAxis(EGamePad.Left, EGamePadAxis.UpDown, false);
+        private static GamePadAxis rightStickX = new GamePadAxis(EGamePad.Right, EGamePadAxis.LeftRight, false);
+        private static GamePadAxis rightStickY = new GamePadAxis(EGamePad.Right, EGamePadAxis.UpDown, false);
+
         private Buttons[] buttons;
         // Last frame's state of each direction button; Unity only reports edges for real buttons.
         private bool[] directionWasDown;
@@ -96,7 +103,7 @@ namespace PixelEngine
         }
 
         /// <summary>
-        /// Uses the axis names GamePadAxis reads; up and right are positive, as GamePadAxis assumes.
+        /// Up and right are positive, as GamePadAxis assumes.
         /// </summary>
         private static bool IsDirectionDown(Buttons button)
         {
@@ -106,14 +113,14 @@ namespace PixelEngine
                 case Buttons.DPadDown: return Input.GetAxis("Axis DPad Vertical") < -DirectionThreshold;
                 case Buttons.DPadLeft: return Input.GetAxis("Axis DPad Horizontal") < -DirectionThreshold;
                 case Buttons.DPadRight: return Input.GetAxis("Axis DPad Horizontal") > DirectionThreshold;
-                case Buttons.LeftStickUp: return Input.GetAxis("Axis Stick Vertical") > DirectionThreshold;
-                case Buttons.LeftStickDown: return Input.GetAxis("Axis Stick Vertical") < -DirectionThreshold;
-                case Buttons.LeftStickLeft: return Input.GetAxis("Axis Stick Horizontal") < -DirectionThreshold;
-                case Buttons.LeftStickRight: return Input.GetAxis("Axis Stick Horizontal") > DirectionThreshold;
-                case Buttons.RightStickUp: return Input.GetAxis("Axis Right Stick Vertical") > DirectionThreshold;
-                case Buttons.RightStickDown: return Input.GetAxis("Axis Right Stick Vertical") < -DirectionThreshold;
-                case Buttons.RightStickLeft: return Input.GetAxis("Axis Right Stick Horizontal") < -DirectionThreshold;
-                case Buttons.RightStickRight: return Input.GetAxis("Axis Right Stick Horizontal") > DirectionThreshold;
+                case Buttons.LeftStickUp: return leftStickY.GetValue(null) > DirectionThreshold;
+                case Buttons.LeftStickDown: return leftStickY.GetValue(null) < -DirectionThreshold;
+                case Buttons.LeftStickLeft: return leftStickX.GetValue(null) < -DirectionThreshold;
+                case Buttons.LeftStickRight: return leftStickX.GetValue(null) > DirectionThreshold;
+                case Buttons.RightStickUp: return rightStickY.GetValue(null) > DirectionThreshold;
+                case Buttons.RightStickDown: return rightStickY.GetValue(null) < -DirectionThreshold;
+                case Buttons.RightStickLeft: return rightStickX.GetValue(null) < -DirectionThreshold;
+                case Buttons.RightStickRight: return rightStickX.GetValue(null) > DirectionThreshold;
             }
 
             return false;

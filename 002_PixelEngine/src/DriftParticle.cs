@@ -11,8 +11,20 @@ namespace PixelEngine
         // Sway speed in radians per second: about one full sway every three seconds.
         private const float SwayRate = 2f;
 
-        public float DriftDY { get; set; }
-        public float DriftDelta { get; set; }
+        private float driftDY;
+        private float driftDelta;
+
+        public float DriftDY
+        {
+            get { return driftDY; }
+            set { driftDY = value; }
+        }
+
+        public float DriftDelta
+        {
+            get { return driftDelta; }
+            set { driftDelta = value; }
+        }
 
         public override void InitParticle(PixParticle particle)
         {

@@ -3,29 +3,16 @@ using System;
 namespace PixelEngine
 {
     /// <summary>
-    /// Text that takes part in collisions. The game sets the font, text scale and line height
-    /// that all such texts share.
+    /// Text that takes part in collisions.
     /// </summary>
     public class PixCollidableText : PixCollidableObject
     {
-        private static PixFont font;
-        private static float scale = 1f;
-        private static int lineHeight;
-
-        public static PixFont Font
-        {
-            get { return font; }
-        }
-
-        public static float Scale
-        {
-            get { return scale; }
-        }
-
-        public static int LineHeight
-        {
-            get { return lineHeight; }
-        }
+        /// <summary>
+        /// The font, text scale and line height that every collidable text is drawn with.
+        /// </summary>
+        protected static PixFont font;
+        protected static float scale;
+        protected static int lineHeight;
 
         public static void SetFont(PixFont font, float scale, int lineHeight)
         {

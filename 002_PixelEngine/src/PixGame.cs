@@ -132,10 +132,10 @@ namespace PixelEngine
             {
                 Scene.Draw();
 
-                // A copy, in case a draw changes the stack.
-                foreach (PixGameState state in stateStack.ToArray())
+                // By index, so a draw that changes the stack doesn't break the loop.
+                for (int i = 0; i < stateStack.Count; i++)
                 {
-                    DrawState(state);
+                    DrawState(stateStack[i]);
                 }
             }
             else
@@ -394,7 +394,7 @@ namespace PixelEngine
         /// </summary>
         public void SetGameState(string name)
         {
-            PixGameState state = GetGameState(name);
+            PixGameState state = gameStates[name];
 
             while (stateStack.Count > 0)
             {
@@ -419,7 +419,7 @@ namespace PixelEngine
         /// </summary>
         public void PushGameState(string name, bool stopCurrent)
         {
-            PixGameState state = GetGameState(name);
+            PixGameState state = gameStates[name];
             PixGameState current = CurrentGameState;
 
             if (current != null)
@@ -463,17 +463,6 @@ namespace PixelEngine
                 }
             }
         }//End method PopGameState
-
-        private PixGameState GetGameState(string name)
-        {
-            PixGameState state;
-            if (!gameStates.TryGetValue(name, out state))
-            {
-                throw new KeyNotFoundException("No game state named \"" + name + "\" was added.");
-            }
-
-            return state;
-        }//End method GetGameState
 
         private void StartState(PixGameState state)
         {
@@ -579,18 +568,6 @@ namespace PixelEngine
             return path;
         }//End method ResourcePath
 
-        private static T LoadResource<T>(string path) where T : UnityEngine.Object
-        {
-            string resourcePath = ResourcePath(path);
-            T asset = Resources.Load<T>(resourcePath);
-            if (asset == null)
-            {
-                throw new FileNotFoundException("Content \"" + resourcePath + "\" (" + typeof(T).Name + ") was not found in Resources.");
-            }
-
-            return asset;
-        }//End method LoadResource
-
         private static string Combine(string folder, string name)
         {
             return string.IsNullOrEmpty(folder) ? name : folder + "/" + name;
@@ -598,7 +575,7 @@ namespace PixelEngine
 
         private static Texture2D LoadTexture(string path)
         {
-            Texture2D texture = LoadResource<Texture2D>(path);
+            Texture2D texture = Resources.Load<Texture2D>(ResourcePath(path));
             // Point filtering and clamping keep the pixel art sharp, as PixImage.FromColorData does.
             texture.filterMode = FilterMode.Point;
             texture.wrapMode = TextureWrapMode.Clamp;
@@ -607,7 +584,7 @@ namespace PixelEngine
 
         public object DeserializeXml(string path, Type type)
         {
-            TextAsset asset = LoadResource<TextAsset>(path);
+            TextAsset asset = Resources.Load<TextAsset>(ResourcePath(path));
             XmlSerializer serializer = new XmlSerializer(type);
             using (StringReader reader = new StringReader(asset.text))
             {
@@ -647,13 +624,7 @@ namespace PixelEngine
 
         public PixImage GetImage(string name)
         {
-            PixImage image;
-            if (!images.TryGetValue(name, out image))
-            {
-                throw new KeyNotFoundException("No image named \"" + name + "\" was loaded (is it in the image manifest?).");
-            }
-
-            return image;
+            return images[name];
         }//End method GetImage
 
         /// <summary>
@@ -678,13 +649,7 @@ namespace PixelEngine
 
         public PixFont GetFont(string name)
         {
-            PixFont font;
-            if (!fonts.TryGetValue(name, out font))
-            {
-                throw new KeyNotFoundException("No font named \"" + name + "\" was added.");
-            }
-
-            return font;
+            return fonts[name];
         }//End method GetFont
 
         #endregion Content
@@ -693,24 +658,15 @@ namespace PixelEngine
 
         public void AddSound(string name)
         {
-            sounds[name] = new PixSound(name, new SoundEffect(LoadResource<AudioClip>(Combine(DefaultSoundPath, name))));
+            AudioClip clip = Resources.Load<AudioClip>(ResourcePath(Combine(DefaultSoundPath, name)));
+            sounds[name] = new PixSound(name, new SoundEffect(clip));
         }//End method AddSound
 
         public void AddMusic(string name)
         {
-            music[name] = new PixSound(name, new SoundEffect(LoadResource<AudioClip>(Combine(DefaultMusicPath, name))));
+            AudioClip clip = Resources.Load<AudioClip>(ResourcePath(Combine(DefaultMusicPath, name)));
+            music[name] = new PixSound(name, new SoundEffect(clip));
         }//End method AddMusic
-
-        private PixSound GetSound(Dictionary<string, PixSound> from, string name)
-        {
-            PixSound sound;
-            if (!from.TryGetValue(name, out sound))
-            {
-                throw new KeyNotFoundException("No sound named \"" + name + "\" was added.");
-            }
-
-            return sound;
-        }//End method GetSound
 
         public void PlaySound(string name)
         {
@@ -719,7 +675,7 @@ namespace PixelEngine
 
         public void PlaySound(string name, float volume)
         {
-            GetSound(sounds, name).Play(volume * MasterVolume);
+            sounds[name].Play(volume * MasterVolume);
         }//End method PlaySound
 
         /// <summary>
@@ -727,7 +683,7 @@ namespace PixelEngine
         /// </summary>
         public PixSoundInstance StartSound(string name, bool loop)
         {
-            PixSoundInstance soundInstance = GetSound(sounds, name).CreateInstance();
+            PixSoundInstance soundInstance = sounds[name].CreateInstance();
             soundInstance.SetVolume(MasterVolume);
             soundInstance.Play(loop);
             return soundInstance;
@@ -748,7 +704,7 @@ namespace PixelEngine
             if (!MusicEnabled || name == musicName)
                 return;
 
-            PixSound track = GetSound(music, name);
+            PixSound track = music[name];
 
             StopBackgroundMusic();
 

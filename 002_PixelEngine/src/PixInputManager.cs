@@ -17,7 +17,12 @@ namespace PixelEngine
     /// </summary>
     public class PixInputManager
     {
-        private static KeyCode[] allKeys = (KeyCode[])Enum.GetValues(typeof(KeyCode));
+        private enum EMappingState
+        {
+            Down,
+            Pressed,
+            Released
+        }
 
         private Dictionary<string, List<IInputMapping>> mappings = new Dictionary<string, List<IInputMapping>>();
         private Dictionary<string, List<IInputAxis>> axes = new Dictionary<string, List<IInputAxis>>();
@@ -65,8 +70,8 @@ namespace PixelEngine
                 namesToCheck.AddRange(releaseSuppressed);
                 foreach (string name in namesToCheck)
                 {
-                    bool stillHeld = MappingIsDown(name) && !MappingWasPressed(name);
-                    if (!stillHeld && !MappingWasReleased(name) && !lastTouchPressed.Contains(name))
+                    bool stillHeld = AnyMapping(name, EMappingState.Down) && !AnyMapping(name, EMappingState.Pressed);
+                    if (!stillHeld && !AnyMapping(name, EMappingState.Released) && !lastTouchPressed.Contains(name))
                     {
                         releaseSuppressed.Remove(name);
                     }
@@ -197,7 +202,7 @@ namespace PixelEngine
         /// </summary>
         public bool IsDown(string name)
         {
-            return MappingIsDown(name) || touchPressed.Contains(name);
+            return AnyMapping(name, EMappingState.Down) || touchPressed.Contains(name);
         }
 
         /// <summary>
@@ -215,7 +220,7 @@ namespace PixelEngine
                 return true;
             }
 
-            return MappingWasPressed(name);
+            return AnyMapping(name, EMappingState.Pressed);
         }//End method WasPressed
 
         /// <summary>
@@ -233,7 +238,7 @@ namespace PixelEngine
                 return true;
             }
 
-            return MappingWasReleased(name);
+            return AnyMapping(name, EMappingState.Released);
         }
 
         /// <summary>
@@ -261,7 +266,7 @@ namespace PixelEngine
 
             foreach (string name in mappings.Keys)
             {
-                if (MappingIsDown(name))
+                if (AnyMapping(name, EMappingState.Down))
                 {
                     releaseSuppressed.Add(name);
                 }
@@ -285,15 +290,9 @@ namespace PixelEngine
                 return false;
             }
 
-            if (includeKeys)
+            if (includeKeys && Input.anyKeyDown)
             {
-                for (int i = 0; i < allKeys.Length; i++)
-                {
-                    if (Input.GetKeyDown(allKeys[i]))
-                    {
-                        return true;
-                    }
-                }
+                return true;
             }
 
             if (includeTouch)
@@ -358,14 +357,26 @@ namespace PixelEngine
             return null;
         }//End method GetInputImage
 
-        private bool MappingIsDown(string name)
+        /// <summary>
+        /// Whether any of the name's mappings is in the given state.
+        /// </summary>
+        private bool AnyMapping(string name, EMappingState state)
         {
             List<IInputMapping> list;
             if (mappings.TryGetValue(name, out list))
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (list[i].IsDown(this))
+                    IInputMapping mapping = list[i];
+                    bool inState;
+                    switch (state)
+                    {
+                        case EMappingState.Down: inState = mapping.IsDown(this); break;
+                        case EMappingState.Pressed: inState = mapping.WasPressed(this); break;
+                        default: inState = mapping.WasReleased(this); break;
+                    }
+
+                    if (inState)
                     {
                         return true;
                     }
@@ -373,40 +384,6 @@ namespace PixelEngine
             }
 
             return false;
-        }
-
-        private bool MappingWasPressed(string name)
-        {
-            List<IInputMapping> list;
-            if (mappings.TryGetValue(name, out list))
-            {
-                for (int i = 0; i < list.Count; i++)
-                {
-                    if (list[i].WasPressed(this))
-                    {
-                        return true;
-                    }
-                }
-            }
-
-            return false;
-        }
-
-        private bool MappingWasReleased(string name)
-        {
-            List<IInputMapping> list;
-            if (mappings.TryGetValue(name, out list))
-            {
-                for (int i = 0; i < list.Count; i++)
-                {
-                    if (list[i].WasReleased(this))
-                    {
-                        return true;
-                    }
-                }
-            }
-
-            return false;
-        }
+        }//End method AnyMapping
     }//End class PixInputManager
 }

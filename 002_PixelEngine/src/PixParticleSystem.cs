@@ -20,8 +20,6 @@ namespace PixelEngine
         private List<PixParticle> activeParticles;
         private Stack<PixParticle> freeParticles;
 
-        private Rectangle srcRect;
-
         public PixParticleSystem(PixImage image, int particleWidth, int particleHeight, int initialParticleCount)
         {
             this.image = image;
@@ -142,8 +140,11 @@ namespace PixelEngine
             PixScene drawScene = scene != null ? scene : PixGame.Instance.Scene;
 
             int columns = Math.Max(1, image.Width / particleWidth);
+            bool stretched = image.Width < particleWidth;
             float scale = 1;
-            if (image.Width < particleWidth)
+            // A stretched image is drawn whole for every particle.
+            Rectangle srcRect = new Rectangle(0, 0, image.Width, image.Height);
+            if (stretched)
             {
                 scale = (float)particleWidth / image.Width;
             }
@@ -152,11 +153,7 @@ namespace PixelEngine
             {
                 PixParticle particle = activeParticles[i];
 
-                if (image.Width < particleWidth)
-                {
-                    srcRect = new Rectangle(0, 0, image.Width, image.Height);
-                }
-                else
+                if (!stretched)
                 {
                     srcRect = new Rectangle((particle.Frame % columns) * particleWidth, (particle.Frame / columns) * particleHeight, particleWidth, particleHeight);
                 }

@@ -41,17 +41,19 @@ namespace PixelEngine
         {
             foreach (PixCollidableObject other in GetCollisionGroup(collisionGroup))
             {
-                if (other == obj || !obj.CollisionEnabled || !other.CollisionEnabled)
+                if (other == obj)
                     continue;
 
                 bool hit;
                 if (other.Mask != null)
                 {
+                    // Checks CollisionEnabled itself.
                     hit = PixelCollision.CheckCollision(obj, mask, other, other.Mask);
                 }
                 else
                 {
-                    hit = obj.BoundingBox.Intersects(other.BoundingBox) &&
+                    hit = obj.CollisionEnabled && other.CollisionEnabled &&
+                        obj.BoundingBox.Intersects(other.BoundingBox) &&
                         PixelCollision.IntersectPixels(obj.BoundingBox, mask, other.BoundingBox);
                 }
 

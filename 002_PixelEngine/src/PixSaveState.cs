@@ -18,6 +18,10 @@ namespace PixelEngine
         /// </summary>
         private const string KeyListName = "PixSaveState.Keys";
         private static Dictionary<string, object> stored;
+        /// <summary>
+        /// The entries of the key list, read from PlayerPrefs on first use.
+        /// </summary>
+        private static HashSet<string> knownEntries;
 
         public static void SetInt(string prefName, int value)
         {
@@ -77,6 +81,8 @@ namespace PixelEngine
         public static void DeleteAll()
         {
             PlayerPrefs.DeleteAll();
+            // The key list went with the rest.
+            knownEntries = null;
         }
 
         /// <summary>
@@ -118,10 +124,15 @@ namespace PixelEngine
 
         private static void Remember(string prefName, char type)
         {
-            string entry = type + prefName;
-            string keys = PlayerPrefs.GetString(KeyListName);
-            if (Array.IndexOf(keys.Split('\n'), entry) < 0)
+            if (knownEntries == null)
             {
+                knownEntries = new HashSet<string>(PlayerPrefs.GetString(KeyListName).Split('\n'));
+            }
+
+            string entry = type + prefName;
+            if (knownEntries.Add(entry))
+            {
+                string keys = PlayerPrefs.GetString(KeyListName);
                 PlayerPrefs.SetString(KeyListName, keys.Length == 0 ? entry : keys + "\n" + entry);
             }
         }//End method Remember

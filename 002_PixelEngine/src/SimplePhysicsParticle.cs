@@ -6,11 +6,41 @@ namespace PixelEngine
     /// </summary>
     public class SimplePhysicsParticle : PixParticleType
     {
-        public float DX { get; set; }
-        public float DY { get; set; }
-        public float VelocityRand { get; set; }
-        public float Gravity { get; set; }
-        public float BaseY { get; set; }
+        private float dx;
+        private float dy;
+        private float velocityRand;
+        private float gravity;
+        private float baseY;
+
+        public float DX
+        {
+            get { return dx; }
+            set { dx = value; }
+        }
+
+        public float DY
+        {
+            get { return dy; }
+            set { dy = value; }
+        }
+
+        public float VelocityRand
+        {
+            get { return velocityRand; }
+            set { velocityRand = value; }
+        }
+
+        public float Gravity
+        {
+            get { return gravity; }
+            set { gravity = value; }
+        }
+
+        public float BaseY
+        {
+            get { return baseY; }
+            set { baseY = value; }
+        }
 
         public override void InitParticle(PixParticle particle)
         {

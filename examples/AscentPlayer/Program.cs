@@ -22,9 +22,7 @@ namespace AscentPlayer
     {
         public static int Main(string[] args)
         {
-            int width = 960;
-            int height = 540;
-            float dpi = 160f;
+            // The screen keeps the stand-in's 960 x 540 at dpi 160 unless the arguments say otherwise.
             int frames = 800;
             string scriptPath = Path.Combine(AppContext.BaseDirectory, "start.txt");
             string saveList = "150,250,300,720,799";
@@ -37,9 +35,9 @@ namespace AscentPlayer
                 if (value == null) return Usage("missing value after " + args[i]);
                 switch (args[i])
                 {
-                    case "--width": width = int.Parse(value, CultureInfo.InvariantCulture); break;
-                    case "--height": height = int.Parse(value, CultureInfo.InvariantCulture); break;
-                    case "--dpi": dpi = float.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "--width": Screen.width = int.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "--height": Screen.height = int.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "--dpi": Screen.dpi = float.Parse(value, CultureInfo.InvariantCulture); break;
                     case "--frames": frames = int.Parse(value, CultureInfo.InvariantCulture); break;
                     case "--script": scriptPath = value; break;
                     case "--save": saveList = value; break;
@@ -53,7 +51,7 @@ namespace AscentPlayer
             HashSet<int> saveFrames = new HashSet<int>();
             foreach (string part in saveList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                 saveFrames.Add(int.Parse(part.Trim(), CultureInfo.InvariantCulture));
-            Dictionary<int, List<string[]>> script = ReadScript(scriptPath);
+            Dictionary<int, List<ScriptEvent>> script = ReadScript(scriptPath);
 
             // Without --data, a fresh folder: each run starts with no save.
             bool ownDataDir = dataDir == null;
@@ -61,19 +59,15 @@ namespace AscentPlayer
             Directory.CreateDirectory(dataDir);
             Directory.CreateDirectory(outDir);
 
-            Screen.width = width;
-            Screen.height = height;
-            Screen.dpi = dpi;
             Application.persistentDataPath = dataDir;
             Time.deltaTime = 1f / 60f;
             Time.time = 0f;
             Time.frameCount = 0;
-            Console.WriteLine("AscentPlayer " + width + "x" + height + " dpi " + dpi.ToString(CultureInfo.InvariantCulture)
+            Console.WriteLine("AscentPlayer " + Screen.width + "x" + Screen.height + " dpi " + Screen.dpi.ToString(CultureInfo.InvariantCulture)
                 + ", " + frames + " frames, script " + scriptPath + ", data " + dataDir);
 
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            GameObject go = new GameObject("Ascent");
-            AscentUnityHost host = go.AddComponent<AscentUnityHost>();
+            AscentUnityHost host = new GameObject("Ascent").AddComponent<AscentUnityHost>();
             host.SendMessage("Start");
 
             // Touches held down, by finger: they stay Stationary until the script lifts them.
@@ -87,9 +81,9 @@ namespace AscentPlayer
                 Input.BeginFrame();
                 AgeTouches(touches);
 
-                List<string[]> events;
+                List<ScriptEvent> events;
                 if (script.TryGetValue(frame, out events))
-                    foreach (string[] e in events) Apply(e, host, touches);
+                    foreach (ScriptEvent e in events) Apply(e, host, touches);
                 Input.SetTouches(new List<Touch>(touches.Values).ToArray());
 
                 host.SendMessage("Update");
@@ -135,40 +129,36 @@ namespace AscentPlayer
             }
         }
 
-        private static void Apply(string[] e, AscentUnityHost host, SortedDictionary<int, Touch> touches)
+        /// <summary>
+        /// One event of the input script: a key going down or up, a touch, pause, resume or quit.
+        /// </summary>
+        private sealed class ScriptEvent
         {
-            switch (e[1])
+            public int frame;
+            public string kind;
+            public KeyCode key;
+            public bool keyDown;
+            public Touch touch;
+        }
+
+        private static void Apply(ScriptEvent e, AscentUnityHost host, SortedDictionary<int, Touch> touches)
+        {
+            switch (e.kind)
             {
-                case "key":
-                    Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), e[2]), e[3] == "down");
-                    break;
-                case "touch":
-                    Touch touch = new Touch();
-                    touch.fingerId = int.Parse(e[2], CultureInfo.InvariantCulture);
-                    // Unity's touch positions have their origin at the bottom left, y up.
-                    touch.position = new UnityEngine.Vector2(float.Parse(e[4], CultureInfo.InvariantCulture),
-                        Screen.height - float.Parse(e[5], CultureInfo.InvariantCulture));
-                    touch.phase = e[3] == "down" ? TouchPhase.Began : e[3] == "move" ? TouchPhase.Moved : TouchPhase.Ended;
-                    touches[touch.fingerId] = touch;
-                    break;
-                case "pause":
-                    host.SendMessage("OnApplicationPause", true);
-                    break;
-                case "resume":
-                    host.SendMessage("OnApplicationPause", false);
-                    break;
-                case "quit":
-                    Application.Quit();
-                    break;
+                case "key": Input.SetKey(e.key, e.keyDown); break;
+                case "touch": touches[e.touch.fingerId] = e.touch; break;
+                case "pause": host.SendMessage("OnApplicationPause", true); break;
+                case "resume": host.SendMessage("OnApplicationPause", false); break;
+                case "quit": Application.Quit(); break;
             }
-        }//End method Apply
+        }
 
         /// <summary>
-        /// Reads the input script into its events by frame, each event split into words.
+        /// Reads the input script into its events by frame.
         /// </summary>
-        private static Dictionary<int, List<string[]>> ReadScript(string path)
+        private static Dictionary<int, List<ScriptEvent>> ReadScript(string path)
         {
-            Dictionary<int, List<string[]>> script = new Dictionary<int, List<string[]>>();
+            Dictionary<int, List<ScriptEvent>> script = new Dictionary<int, List<ScriptEvent>>();
             string[] lines = File.ReadAllLines(path);
             for (int n = 0; n < lines.Length; n++)
             {
@@ -178,26 +168,29 @@ namespace AscentPlayer
                 string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length == 0) continue;
 
-                int frame;
-                bool valid = words.Length >= 2 && int.TryParse(words[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out frame);
-                if (valid && words[1] == "key")
-                {
-                    KeyCode key;
-                    valid = words.Length == 4 && Enum.TryParse(words[2], out key) && (words[3] == "down" || words[3] == "up");
-                }
-                else if (valid && words[1] == "touch")
-                {
-                    valid = words.Length == 6 && (words[3] == "down" || words[3] == "move" || words[3] == "up");
-                }
-                else if (valid)
-                {
-                    valid = words.Length == 2 && (words[1] == "pause" || words[1] == "resume" || words[1] == "quit");
-                }
+                ScriptEvent e = new ScriptEvent();
+                e.kind = words.Length > 1 ? words[1] : "";
+                string action = words.Length > 3 ? words[3] : "";
+                bool valid = int.TryParse(words[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out e.frame);
+                if (e.kind == "key")
+                    valid = valid && words.Length == 4 && Enum.TryParse(words[2], out e.key) && (action == "down" || action == "up");
+                else if (e.kind == "touch")
+                    valid = valid && words.Length == 6 && (action == "down" || action == "move" || action == "up");
+                else
+                    valid = valid && words.Length == 2 && (e.kind == "pause" || e.kind == "resume" || e.kind == "quit");
                 if (!valid) throw new FormatException(path + ":" + (n + 1) + ": not an event: " + lines[n]);
 
-                frame = int.Parse(words[0], CultureInfo.InvariantCulture);
-                if (!script.ContainsKey(frame)) script[frame] = new List<string[]>();
-                script[frame].Add(words);
+                e.keyDown = action == "down";
+                if (e.kind == "touch")
+                {
+                    e.touch.fingerId = int.Parse(words[2], CultureInfo.InvariantCulture);
+                    // Unity's touch positions have their origin at the bottom left, y up.
+                    e.touch.position = new UnityEngine.Vector2(float.Parse(words[4], CultureInfo.InvariantCulture),
+                        Screen.height - float.Parse(words[5], CultureInfo.InvariantCulture));
+                    e.touch.phase = action == "down" ? TouchPhase.Began : action == "move" ? TouchPhase.Moved : TouchPhase.Ended;
+                }
+                if (!script.ContainsKey(e.frame)) script[e.frame] = new List<ScriptEvent>();
+                script[e.frame].Add(e);
             }
             return script;
         }//End method ReadScript

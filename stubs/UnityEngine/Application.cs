@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         private static string dataPath;
 
+        private static bool dataPathCreated;
+
         /// <summary>
         /// The folder for saved data; Unity makes sure it exists. Settable in the stand-in (default:
         /// env var ASCENT_DATA_PATH, else LocalApplicationData/Ascent); a new folder makes
@@ -20,17 +22,23 @@ namespace UnityEngine
             {
                 if (dataPath == null)
                 {
+                    // ASCENT_DATA_PATH is the documented setting for the data folder.
                     string fromEnvironment = Environment.GetEnvironmentVariable("ASCENT_DATA_PATH");
                     dataPath = string.IsNullOrEmpty(fromEnvironment)
                         ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Ascent")
                         : fromEnvironment;
                 }
-                Directory.CreateDirectory(dataPath);
+                if (!dataPathCreated)
+                {
+                    Directory.CreateDirectory(dataPath);
+                    dataPathCreated = true;
+                }
                 return dataPath;
             }
             set
             {
                 dataPath = value;
+                dataPathCreated = false;
                 PlayerPrefs.Unload();
             }
         }

@@ -18,7 +18,13 @@ namespace UnityEngine
 
         public bool bypassEffects { get; set; }
 
-        public float volume { get; set; } = 1f;
+        private float sourceVolume = 1f;
+
+        public float volume
+        {
+            get { return sourceVolume; }
+            set { sourceVolume = value; }
+        }
 
         public bool loop { get; set; }
 

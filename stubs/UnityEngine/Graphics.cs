@@ -33,7 +33,8 @@ namespace UnityEngine
         /// <summary>
         /// Draws the sourceRect part of texture into screenRect, as Unity does: screenRect in GUI
         /// coordinates (pixels, origin top-left, y down), sourceRect normalized with origin
-        /// bottom-left, color 0.5 neutral. The borders (pixels) keep their size; the middle stretches.
+        /// bottom-left, color 0.5 neutral. The borders are taken as Unity's signature has them but
+        /// not used (the engine passes 0): the source rectangle is stretched over screenRect.
         /// Nearest sampling, alpha blended, clipped to the screen.
         /// </summary>
         public static void DrawTexture(Rect screenRect, Texture2D texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color)
@@ -58,7 +59,7 @@ namespace UnityEngine
             int[] columns = new int[x1 - x0];
             for (int x = x0; x < x1; x++)
             {
-                float along = MapBorders(x + 0.5f - screenRect.x, screenRect.width, sourceWidth, leftBorder, rightBorder);
+                float along = (x + 0.5f - screenRect.x) * sourceWidth / screenRect.width;
                 columns[x - x0] = Clamp((int)Math.Floor(sourceLeft + along), textureWidth);
             }
 
@@ -69,7 +70,7 @@ namespace UnityEngine
             int[] rows = new int[y1 - y0];
             for (int y = y0; y < y1; y++)
             {
-                float down = MapBorders(y + 0.5f - screenRect.y, screenRect.height, sourceHeight, topBorder, bottomBorder);
+                float down = (y + 0.5f - screenRect.y) * sourceHeight / screenRect.height;
                 rows[y - y0] = Clamp((int)Math.Floor(sourceTop - down), textureHeight);
             }
 
@@ -105,20 +106,6 @@ namespace UnityEngine
                 }
             }
         }//End method DrawTexture
-
-        /// <summary>
-        /// Maps a distance into the destination (of length destinationLength) to a distance into the
-        /// source (of length sourceLength): the first and last border pixels are copied one to one,
-        /// the rest is stretched. Borders 0 make a plain stretch.
-        /// </summary>
-        private static float MapBorders(float position, float destinationLength, float sourceLength, int startBorder, int endBorder)
-        {
-            if (position < startBorder) return position;
-            if (position >= destinationLength - endBorder) return sourceLength - (destinationLength - position);
-            float middleDestination = destinationLength - startBorder - endBorder;
-            float middleSource = sourceLength - startBorder - endBorder;
-            return startBorder + (position - startBorder) * middleSource / middleDestination;
-        }
 
         private static int Clamp(int value, int size)
         {

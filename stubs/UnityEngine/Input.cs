@@ -65,6 +65,11 @@ namespace UnityEngine
             return up.Contains(key);
         }
 
+        public static bool anyKeyDown
+        {
+            get { return down.Count > 0; }
+        }
+
         public static int touchCount
         {
             get { return currentTouches.Length; }
@@ -104,7 +109,8 @@ namespace UnityEngine
 
         public static void SetTouches(params Touch[] frameTouches)
         {
-            currentTouches = frameTouches ?? new Touch[0];
+            if (frameTouches == null) frameTouches = new Touch[0];
+            currentTouches = frameTouches;
         }
 
         public static void Reset()

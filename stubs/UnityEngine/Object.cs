@@ -1,7 +1,6 @@
 // A stand-in for the Unity engine, which can't be had here: the base objects and components the
 // game calls, doing only the plain work.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -45,7 +44,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -59,8 +57,6 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        private readonly List<Component> components = new List<Component>();
-
         public GameObject() : this("GameObject")
         {
         }
@@ -78,15 +74,7 @@ namespace UnityEngine
         {
             T component = (T)Activator.CreateInstance(typeof(T), true);
             component.gameObject = this;
-            components.Add(component);
             return component;
-        }
-
-        public T GetComponent<T>() where T : Component
-        {
-            foreach (Component component in components)
-                if (component is T found) return found;
-            return null;
         }
     }
 

@@ -10,28 +10,19 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; set; }
-        public byte[] bytes { get; set; }
     }
 
     public static class Resources
     {
-        private static string rootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
-
-        /// <summary>
-        /// The folder that plays the part of Unity's Resources (stand-in only).
-        /// </summary>
-        public static string RootPath
-        {
-            get { return rootPath; }
-            set { rootPath = value; }
-        }
+        // The folder that plays the part of Unity's Resources.
+        private static readonly string rootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>
         /// Loads the asset at path (relative to the Resources folder, no extension), or null.
         /// </summary>
         public static T Load<T>(string path) where T : Object
         {
-            string basePath = Path.Combine(rootPath, path.Replace('\\', '/').Replace('/', Path.DirectorySeparatorChar));
+            string basePath = Path.Combine(rootPath, path.Replace('/', Path.DirectorySeparatorChar));
             string name = Path.GetFileName(basePath);
             Object asset = null;
 
@@ -64,7 +55,6 @@ namespace UnityEngine
         {
             TextAsset asset = new TextAsset();
             asset.name = name;
-            asset.bytes = File.ReadAllBytes(file);
             asset.text = File.ReadAllText(file, Encoding.UTF8);
             return asset;
         }

@@ -4,16 +4,38 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 960;
+        private static int screenWidth = 960;
+        private static int screenHeight = 540;
+        private static float screenDpi = 160;
 
-        public static int height { get; set; } = 540;
+        public static int width
+        {
+            get { return screenWidth; }
+            set { screenWidth = value; }
+        }
 
-        public static float dpi { get; set; } = 160;
+        public static int height
+        {
+            get { return screenHeight; }
+            set { screenHeight = value; }
+        }
+
+        public static float dpi
+        {
+            get { return screenDpi; }
+            set { screenDpi = value; }
+        }
     }
 
     public static class Time
     {
-        public static float deltaTime { get; set; } = 1f / 60f;
+        private static float frameDeltaTime = 1f / 60f;
+
+        public static float deltaTime
+        {
+            get { return frameDeltaTime; }
+            set { frameDeltaTime = value; }
+        }
 
         public static float time { get; set; }
 

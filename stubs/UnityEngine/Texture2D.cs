@@ -14,14 +14,11 @@ namespace UnityEngine
 
     public enum FilterMode
     {
-        Point,
-        Bilinear,
-        Trilinear
+        Point
     }
 
     public enum TextureWrapMode
     {
-        Repeat,
         Clamp
     }
 
@@ -53,16 +50,6 @@ namespace UnityEngine
         public Color[] GetPixels()
         {
             return (Color[])pixels.Clone();
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return pixels[x + y * width];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            pixels[x + y * width] = color;
         }
 
         public void Apply()

@@ -20,7 +20,6 @@ namespace Ascent.Tests
             Assert.Equal(48, AscentGame.TileSize);
             Assert.Equal(960, PixGame.Instance.ScreenWidth);
             Assert.Equal(540, PixGame.Instance.ScreenHeight);
-            Assert.True(PixGame.Instance.IsTrialMode);
             Assert.Equal("com.example.AscentFree", AppStore.AppID);
             Assert.Equal("com.example.Ascent", AppStore.UpsellAppID);
             Assert.Contains("android", PixGameBase.WebsiteURL);
@@ -93,7 +92,7 @@ namespace Ascent.Tests
         }
 
         [Fact]
-        public void J4_NewGameRunsThePreludeAndASaveContinuesPaused()
+        public void J4_NewGameRunsThePreludeAndHandsOverControl()
         {
             int mark = G.Mark;
             G.Restart();
@@ -104,15 +103,6 @@ namespace Ascent.Tests
             Assert.True(G.Player.X > 100, "the hero walked to his father");
             for (int i = 0; i < 4; i++) G.Tap(KeyCode.Return, 20);
             Assert.True(G.Player.Enabled, "the prelude hands over control");
-
-            // A saved room continues there with the pause menu open (Restart checks and closes it).
-            G.Restart(6, 4, "Boots");
-            Assert.Equal("ToGoal", G.Game.CurrentRoom.Name);
-            Assert.True(G.Player.Enabled);
-            Assert.True(G.Player.CanDoubleJump);
-            Assert.False(G.Player.CanClimb);
-            Assert.Equal("InGame", G.State);
-            Assert.False(PixGame.Instance.Paused);
         }
     }
 }

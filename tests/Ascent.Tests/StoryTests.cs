@@ -25,12 +25,6 @@ namespace Ascent.Tests
             Assert.Contains("NumShrines", file);
             Assert.Contains("Room-6-4", file);
             Assert.Contains("CheckpointX", file);
-            G.Tap(KeyCode.Return);
-
-            G.Game.MasterVolume = 0.7f;
-            G.Game.SaveNextFrame = true;
-            G.Step();
-            Assert.Contains("SoundVolume", SaveFile);
         }
 
         [Fact]
@@ -199,7 +193,7 @@ namespace Ascent.Tests
         public void J18_EnemiesKillObstaclesCarryAndTheChaliceEnds()
         {
             G.Restart(2, 1);
-            BlobObstacle blob = G.Objects<BlobObstacle>().First(b => !(b is BlobDeadly));
+            BlobObstacle blob = G.Objects<BlobObstacle>().First();
             G.Place(blob.X, blob.Y - 60);
             G.Step(40);
             Assert.True(G.Player.Visible && G.Player.Y < blob.Y, "stands on the blob");

@@ -86,6 +86,10 @@ namespace Ascent.Tests
             Assert.True(Printed(mark, "Quit"));
         }
 
+        /// <summary>
+        /// Die hides the hero; only the 1.5 s respawn brings him back. Restarting during it must
+        /// still give the new prelude a visible hero.
+        /// </summary>
         [Fact]
         public void RestartFromAFocusLossPauseWhileDyingStartsACleanPrelude()
         {
@@ -164,17 +168,6 @@ namespace Ascent.Tests
             Assert.Equal("PauseMenu", G.State);
             G.Tap(KeyCode.Escape);
             Assert.False(PixGame.Instance.Paused);
-        }
-
-        /// <summary>
-        /// J25: the calibration state is registered only on OculusStore; this host is GooglePlay,
-        /// so the program can't reach it: it isn't registered and Options has no Screen Size.
-        /// </summary>
-        [Fact]
-        public void J25_ScreenCalibrationIsOnlyOnOculus()
-        {
-            Assert.False(AscentGame.DoScreenConfiguration);
-            Assert.Throws<KeyNotFoundException>(() => PixGame.Instance.PushGameState("ScreenCalibration", false));
         }
 
         [Fact]

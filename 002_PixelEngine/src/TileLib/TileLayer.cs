@@ -171,7 +171,6 @@ namespace TileLib
                     {
                         TileLayerPosition position = new TileLayerPosition();
                         position.TX = tile % columns;
-                        position.TY = tile / columns;
                         position.X = x;
                         position.Y = y;
                         onTile(position);

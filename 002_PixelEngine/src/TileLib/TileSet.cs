@@ -57,7 +57,11 @@ namespace TileLib
             set { tileHeight = value; }
         }
 
-        public List<TileAnimation> TileAnimations { get; private set; } = new List<TileAnimation>();
+        private List<TileAnimation> tileAnimations = new List<TileAnimation>();
+        public List<TileAnimation> TileAnimations
+        {
+            get { return tileAnimations; }
+        }
 
         private PixImage image;
         /// <summary>
