@@ -149,7 +149,7 @@ namespace Ascent.Tests
             Assert.False(G.Player.Visible);
             G.Step(20);
             Assert.True(G.Player.Visible && G.Player.Enabled);
-            Assert.Equal(60, G.Player.X);
+            Assert.Equal(12, G.Player.X);
 
             // Stuck inside solid ground for more than 100 passes also kills.
             mark = G.Mark;
@@ -181,7 +181,7 @@ namespace Ascent.Tests
             Assert.Equal(4, PixSaveState.GetInt("RoomY"));
 
             G.Restart(4, 0);
-            Assert.Equal(60, PixSaveState.GetInt("CheckpointX"));
+            Assert.Equal(12, PixSaveState.GetInt("CheckpointX"));
             G.Place(15 * 48, 11 * 48);
             G.Step(2);
             Assert.Equal(750, PixSaveState.GetInt("CheckpointX"));

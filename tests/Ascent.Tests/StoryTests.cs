@@ -94,6 +94,21 @@ namespace Ascent.Tests
         }
 
         [Fact]
+        public void J14_TheGoalLedgeBreaksOnlyUnderTheHeroAndHeFallsThrough()
+        {
+            G.Restart(8, 4);
+            G.Place(228 * 3, 195 * 3);
+            G.Down(KeyCode.RightArrow);
+            G.Step(40);
+            G.Tap(KeyCode.X, 0);
+            Assert.True(G.StepUntil(() => !G.Player.Enabled, 60), "the trigger over the ledge fires");
+            Assert.True(G.Player.X >= 256 * G.S, "he is past the half tile beside the ledge");
+            G.Up(KeyCode.RightArrow);
+            Assert.True(G.StepUntil(() => G.Game.CurrentRoom.Name == "BelowGoal", 900), "he falls with the ledge");
+            Assert.True(PixSaveState.HasKey("FallTriggered"));
+        }
+
+        [Fact]
         public void J15_ShrinesGrantPowersAndTheLastLesserShrineSendsHome()
         {
             // Kneel with the pad's Y (Action).
@@ -204,6 +219,13 @@ namespace Ascent.Tests
             G.Step(2);
             Assert.Contains(G.Lines(mark), l => l.Contains("play HeroDie"));
             G.Step(100);
+
+            // The Bull charges its pen, turning at each wall, and never pins itself to one.
+            G.Restart(7, 1);
+            mark = G.Mark;
+            G.Step(600);
+            Assert.InRange(G.Lines(mark).Count(l => l.Contains("play Bull ")), 4, 10);
+            Assert.InRange(G.Lines(mark).Count(l => l.Contains("play BoulderThump")), 4, 10);
 
             G.Restart(9, 0);
             G.Place(140 * 3, 214 * 3);
