@@ -123,9 +123,8 @@ namespace Ascent
             {
                 DX = -DX;
 
-                // Only a rightward speed above 30 pixel units thumps and shakes. A leftward impact
-                // has a negative startDX, so it stays silent.
-                if (startDX > PixGame.PixelScale * 30)
+                // Only a speed above 30 pixel units, either way, thumps and shakes.
+                if (Math.Abs(startDX) > PixGame.PixelScale * 30)
                 {
                     PixGame.Instance.PlaySound("BoulderThump");
                     AscentGame.Instance.ShakeCamera(PixGame.PixelScale, PixGame.PixelScale, .25f);

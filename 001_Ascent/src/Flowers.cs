@@ -397,7 +397,9 @@ namespace Ascent
 
         void Flap()
         {
-            onGround = false;
+            // A landed blob stays down; its flap is only the animation.
+            if (onGround)
+                return;
             // Only frame 0 of each flap gives an upward push, and only while below baseY. Drag
             // then slows it, which gives a bobbing motion.
             if (Y > baseY)

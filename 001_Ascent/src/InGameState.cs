@@ -505,18 +505,20 @@ namespace Ascent
         }
 
         /// <summary>
-        /// The finish action is cleared before the bubble is hidden, so it runs only once.
+        /// The bubble is hidden and the finish action cleared before it runs, so it runs only once
+        /// and may say the next line.
         /// </summary>
         public void CloseText()
         {
             if (speechVisible)
             {
-                if (speechFinishAction != null)
-                {
-                    speechFinishAction();
-                    speechFinishAction = null;
-                }
+                Action finishAction = speechFinishAction;
+                speechFinishAction = null;
                 speechVisible = false;
+                if (finishAction != null)
+                {
+                    finishAction();
+                }
             }
         }
 

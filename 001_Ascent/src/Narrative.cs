@@ -221,7 +221,7 @@ namespace Ascent
 
 		public void SetProperties(TileLib.LevelObjectProperties properties)
 		{
-			properties.TryGetProperty("PulseSeconds", out pulseSeconds);
+			properties.TryGetProperty("PulseSeconds", ref pulseSeconds);
 		}
 
 		#endregion
@@ -262,7 +262,7 @@ namespace Ascent
 		public override void SetProperties(TileLib.LevelObjectProperties properties)
 		{
 			base.SetProperties(properties);
-			properties.TryGetProperty("PulseSeconds", out pulseSeconds);
+			properties.TryGetProperty("PulseSeconds", ref pulseSeconds);
 		}
 
 		public override void Update(float secondsElapsed)

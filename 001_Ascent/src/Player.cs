@@ -284,8 +284,7 @@ namespace Ascent
             {
                 this.Die();
             }
-
-            if (this.Scene.CheckCollision(this, imageMask, "Enemy") != null)
+            else if (this.Scene.CheckCollision(this, imageMask, "Enemy") != null)
             {
                 this.Die();
             }

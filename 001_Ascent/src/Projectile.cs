@@ -67,8 +67,9 @@ namespace Ascent
                 //surface normal
                 Vector2 normal = new Vector2(centerX - ((int)X + Width / 2f), centerY - ((int)Y + Height / 2f));
                 // The normal points from the stone's center toward the contact center; if the two
-                // coincide it has zero length.
-                normal.Normalize();
+                // coincide it keeps zero length, as normalizing it would give NaN.
+                if (normal != Vector2.Zero)
+                    normal.Normalize();
 
                 //surface tangent
                 Vector2 tangent = new Vector2(-normal.Y, normal.X);

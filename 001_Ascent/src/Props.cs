@@ -170,8 +170,8 @@ namespace Ascent
 		{
 			synchronizerName = properties.GetProperty("SynchronizerName");
 
-			properties.TryGetProperty("PulseInterval", out pulseInterval);
-			properties.TryGetProperty("PulseOffset", out pulseOffset);
+			properties.TryGetProperty("PulseInterval", ref pulseInterval);
+			properties.TryGetProperty("PulseOffset", ref pulseOffset);
 		}
 
 		#endregion

@@ -123,14 +123,14 @@ namespace Ascent
 
         public virtual void SetProperties(LevelObjectProperties properties)
         {
-            if (properties.TryGetProperty("XRange", out xRange))
+            if (properties.TryGetProperty("XRange", ref xRange))
             {
                 // Level values are in unscaled pixels; only properties present are scaled, and the
                 // defaults are already scaled.
                 xRange *= PixGame.PixelScale;
             }
 
-            if (properties.TryGetProperty("YRange", out yRange))
+            if (properties.TryGetProperty("YRange", ref yRange))
             {
                 yRange *= PixGame.PixelScale;
             }

@@ -108,7 +108,7 @@ namespace Ascent
         {
             base.SetProperties(properties);
 
-            properties.TryGetProperty("SwitchBackSeconds", out switchBackSeconds);
+            properties.TryGetProperty("SwitchBackSeconds", ref switchBackSeconds);
         }
 
         public override void Trigger()

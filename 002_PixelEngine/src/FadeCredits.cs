@@ -147,11 +147,11 @@ namespace PixelEngine
                         // The index advances only after the Between gap, so the next text is
                         // swapped in while alpha is 0.
                         this.position++;
-                        if (this.position == this.Credits.Length)
+                        if (this.position >= this.Credits.Length)
                         {
                             // Once Finished, the state has already gone back to In and position
-                            // equals Length; further Updates keep cycling, but UpdateCredit is
-                            // never called again.
+                            // is at or past Length; further Updates keep cycling, but UpdateCredit
+                            // is never called again.
                             this.Finished = true;
                         }
                         else

@@ -64,11 +64,11 @@ namespace PixelEngine
         {
             // The fraction rises from 0 to 1 over implodeSeconds, capped at MinDisplacementLerp.
             float displacementLerp = Math.Min(particle.Elapsed / implodeSeconds, minDisplacementLerp);
-            // The start point is the offset from the centre scaled by startScale, and the offset
-            // is not added back to the centre. For example, with DX 110, centerX 100 and
-            // startScale 3, the particle moves from 30 toward 110.
-            particle.X = PixUtil.Lerp((particle.DX - centerX) * startScale, particle.DX, displacementLerp);
-            particle.Y = PixUtil.Lerp((particle.DY - centerY) * startScale, particle.DY, displacementLerp);
+            // The start point is the offset from the centre scaled by startScale, around the
+            // centre. For example, with DX 110, centerX 100 and startScale 3, the particle moves
+            // from 130 toward 110.
+            particle.X = PixUtil.Lerp(centerX + (particle.DX - centerX) * startScale, particle.DX, displacementLerp);
+            particle.Y = PixUtil.Lerp(centerY + (particle.DY - centerY) * startScale, particle.DY, displacementLerp);
 
             return true;
         }

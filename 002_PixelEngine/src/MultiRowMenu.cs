@@ -67,7 +67,10 @@ namespace PixelEngine
         public override void VisibilityChanged()
         {
             base.VisibilityChanged();
-            (SelectedItem as IUISelectable).IsHighLighted = true;
+            if (SelectedItem != null)
+            {
+                (SelectedItem as IUISelectable).IsHighLighted = true;
+            }
         }
 
         public override bool HandleGesture(PixGesture gesture)
@@ -119,8 +122,8 @@ namespace PixelEngine
             bool moved = false;
 
             // Left and right wrap from row to row and from the last row back to the first,
-            // skipping items that are not visible. If nothing is visible, or there is an empty
-            // row, this loops forever.
+            // skipping empty rows and items that are not visible, and stop back at the start if
+            // nothing else is visible.
             if (inputManager.WasPressed("MenuRight"))
             {
                 do
@@ -134,7 +137,7 @@ namespace PixelEngine
                         selectedRowIndex = 0;
                     }
                 }
-                while (!SelectedItem.Visible);
+                while (SelectedItem != prev && (SelectedItem == null || !SelectedItem.Visible));
 
                 moved = true;
             }
@@ -151,7 +154,7 @@ namespace PixelEngine
                         selectedRowIndex = SelectedRow.Children.Count - 1;
                     }
                 }
-                while (!SelectedItem.Visible);
+                while (SelectedItem != prev && (SelectedItem == null || !SelectedItem.Visible));
 
                 moved = true;
             }

@@ -33,8 +33,8 @@ namespace PixelEngine
                 // Assigning null throws here, because the animation's members are read straight
                 // away.
                 this.Image = this.animation.SpriteSheetImage;
-                this.width = this.animation.SpriteWidth;
-                this.height = this.animation.SpriteHeight;
+                this.width = this.animation.SpriteWidth * Scale;
+                this.height = this.animation.SpriteHeight * Scale;
             }
         }
 

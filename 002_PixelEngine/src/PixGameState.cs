@@ -86,10 +86,9 @@ namespace PixelEngine
                 return false;
             }
 
-            // The divisor is fixed at 0.5 no matter what TransitionSeconds is set to. For example,
-            // 0.25 s remaining gives 0.5, and at the start of a 1 s transition the value passed in
-            // is 2.
-            return UpdateTransition(transitionSecondsSoFar / 0.5f);
+            // The fraction of the transition still to run, from 1 down to 0. For example, 0.25 s
+            // remaining of a 1 s transition gives 0.25.
+            return UpdateTransition(transitionSecondsSoFar / transitionSeconds);
 
         }//End method UpdateTransitionInternal
 

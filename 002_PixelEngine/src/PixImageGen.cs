@@ -25,8 +25,8 @@ namespace PixelEngine
 
         public static PixImage CreateRectangleImage(int width, int height, PixColor outlineColor, int outlineWidth, PixColor fillColor)
         {
-            // The array holds width*height entries and is indexed by SetTexturePixel as x +
-            // y*height, so every write stays in range only when width equals height.
+            // The array holds width*height entries, row by row, indexed by SetTexturePixel as x +
+            // y*width.
             PixColor[] data = new PixColor[width * height];
 
             for (int i = 0; i < width; i++)
@@ -36,11 +36,11 @@ namespace PixelEngine
                     //if top row, left column, right column, or bottom row
                     if (i < outlineWidth || i >= width - outlineWidth || j < outlineWidth || j >= height - outlineWidth)
                     {
-                        SetTexturePixel(ref data, height, i, j, outlineColor);
+                        SetTexturePixel(ref data, width, i, j, outlineColor);
                     }
                     else
                     {
-                        SetTexturePixel(ref data, height, i, j, fillColor);
+                        SetTexturePixel(ref data, width, i, j, fillColor);
                     }
                 }//End for j
             }//End for i
@@ -76,11 +76,11 @@ namespace PixelEngine
                         {
                             if (use_color1)
                             {
-                                SetTexturePixel(ref data, data_height, (i * gridSize) + k, (j * gridSize) + l, color1);
+                                SetTexturePixel(ref data, data_width, (i * gridSize) + k, (j * gridSize) + l, color1);
                             }
                             else
                             {
-                                SetTexturePixel(ref data, data_height, (i * gridSize) + k, (j * gridSize) + l, color2);
+                                SetTexturePixel(ref data, data_width, (i * gridSize) + k, (j * gridSize) + l, color2);
                             }
                         }//End for l
                     }//End for k
@@ -111,7 +111,7 @@ namespace PixelEngine
                 for (int j = 0; j < data_height; j++)
                 {
                     //copy the pixel from the original image to the new image
-                    SetTexturePixel(ref data, data_height, i, j, GetTexturePixel(ref sourceData, sourceImage.Height, i * decimationFactor, j * decimationFactor));
+                    SetTexturePixel(ref data, data_width, i, j, GetTexturePixel(ref sourceData, sourceImage.Width, i * decimationFactor, j * decimationFactor));
                 }//End for j
             }//End for i
 
@@ -119,16 +119,15 @@ namespace PixelEngine
         }//End method GetPixelatedImage
 
         //set pixel of texture to specified color
-        public static void SetTexturePixel(ref PixColor[] data, int height, int x, int y, PixColor color)
+        public static void SetTexturePixel(ref PixColor[] data, int width, int x, int y, PixColor color)
         {
-            // The row stride here is the height argument, not the width, so callers must pass the
-            // same value for both reads and writes.
-            data[x + (y * height)] = color;
+            // The data is stored row by row, so the row stride is the image width.
+            data[x + (y * width)] = color;
         }//End method setTexturePixel
 
-        public static PixColor GetTexturePixel(ref PixColor[] data, int height, int x, int y)
+        public static PixColor GetTexturePixel(ref PixColor[] data, int width, int x, int y)
         {
-            return data[x + (y * height)];
+            return data[x + (y * width)];
         }//End method getTexturePixel
 
     }//End class PixImageGen

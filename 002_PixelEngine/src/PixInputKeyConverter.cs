@@ -66,21 +66,18 @@ namespace PixelEngine {
 				case PixInputKey.Multiply: ret =KeyCode.KeypadMultiply; break;
 				case PixInputKey.Add: ret =KeyCode.KeypadPlus; break;
 				case PixInputKey.Subtract: ret =KeyCode.KeypadMinus; break;
-				// Keypad Decimal maps to the main Period key, the same key as OemPeriod, so both
-				// names give one native key.
-				case PixInputKey.Decimal: ret =KeyCode.Period; break;
+				case PixInputKey.Decimal: ret =KeyCode.KeypadPeriod; break;
 				case PixInputKey.Divide: ret =KeyCode.KeypadDivide; break;
 				case PixInputKey.OemSemicolon: ret =KeyCode.Semicolon; break;
-				// OemPlus maps to Plus.
-				case PixInputKey.OemPlus: ret =KeyCode.Plus; break;
+				// OemPlus is the plus/equals key, which Unity reports as Equals.
+				case PixInputKey.OemPlus: ret =KeyCode.Equals; break;
 				case PixInputKey.OemComma: ret =KeyCode.Comma; break;
 				case PixInputKey.OemMinus: ret =KeyCode.Minus; break;
 				case PixInputKey.OemPeriod: ret =KeyCode.Period; break;
-				case PixInputKey.OemQuestion: ret =KeyCode.Question; break;
+				case PixInputKey.OemQuestion: ret =KeyCode.Slash; break;
 				case PixInputKey.OemOpenBrackets: ret = KeyCode.LeftBracket; break;
 				case PixInputKey.OemCloseBrackets: ret = KeyCode.RightBracket; break;
-				// OemQuotes maps to DoubleQuote.
-				case PixInputKey.OemQuotes: ret = KeyCode.DoubleQuote; break;
+				case PixInputKey.OemQuotes: ret = KeyCode.Quote; break;
 				case PixInputKey.OemBackslash: ret = KeyCode.Backslash; break;
 				case PixInputKey.F1: ret =KeyCode.F1; break;
 				case PixInputKey.F2: ret =KeyCode.F2; break;

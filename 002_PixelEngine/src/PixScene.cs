@@ -253,12 +253,12 @@ namespace PixelEngine
                 while (yPos < endY)
                 {
                     // Only the first row is cut at its top. Example: yPos 4 above y gives
-                    // tileRect.Y 4 and height Height-4, and yPos moves to y.
+                    // tileRect.Y 4 and height Height-4 (or less, down to endY), and yPos moves to y.
                     if (yPos < y)
                     {
                         tileRect.Y = (int)(y - yPos);
                         yPos += tileRect.Y;
-                        tileRect.Height = image.Height - tileRect.Y;
+                        tileRect.Height = Math.Min(image.Height - tileRect.Y, (int)(endY - yPos));
                     }
                     else
                     {
@@ -273,7 +273,7 @@ namespace PixelEngine
                         {
                             tileRect.X = (int)(x - xPos);
                             xPos += tileRect.X;
-                            tileRect.Width = image.Width - tileRect.X;
+                            tileRect.Width = Math.Min(image.Width - tileRect.X, (int)(endX - xPos));
                         }
                         else
                         {

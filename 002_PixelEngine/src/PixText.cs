@@ -185,9 +185,13 @@ namespace PixelEngine
         /// <param name="sigDigits">The amount of numbers after the decimal to append</param>
         public void Append(float number, int sigDigits)
         {
-            // Floor is used so negative values keep a non-negative fraction. For example, -1.25
-            // with 2 digits becomes "-2.75". Another example: 3.14159 with 2 digits becomes
-            // "3.14".
+            // A negative number is written as its sign and then its size. For example, -1.25 with
+            // 2 digits becomes "-1.25". Another example: 3.14159 with 2 digits becomes "3.14".
+            if (number < 0)
+            {
+                stringBuilder.Append('-');
+                number = -number;
+            }
             int whole = (int)Math.Floor(number);
             PixUtil.AppendNumber(stringBuilder, whole);
             stringBuilder.Append('.');

@@ -293,9 +293,10 @@ namespace PixelEngine
                         break;
 
                     case EPixTouchState.Invalid:
-                        // An invalid touch ends the drag without calling the initiator's completed
-                        // or cancelled handler.
+                        // An invalid touch cancels the drag.
+                        dragInitiator.HandleDragCancelled(dragObject);
                         dragObject = null;
+                        dragImage = null;
 
                         break;
                 }

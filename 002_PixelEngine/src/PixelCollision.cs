@@ -140,12 +140,11 @@ namespace PixelEngine {
         public static bool CircleIntersectsPixels(float circleX, float circleY, float radius,
             Rectangle rectangle, PixMask mask)
         {
-            // The int cast truncates toward zero, so for negative coordinates the square edge
-            // rounds up rather than down.
-            int top = Math.Max((int)(circleY - radius), rectangle.Top);
-            int bottom = Math.Min((int)(circleY + radius), rectangle.Bottom);
-            int left = Math.Max((int)(circleX - radius), rectangle.Left);
-            int right = Math.Min((int)(circleX + radius), rectangle.Right);
+            // Floor and ceiling keep every pixel the circle reaches, also at negative coordinates.
+            int top = Math.Max((int)Math.Floor(circleY - radius), rectangle.Top);
+            int bottom = Math.Min((int)Math.Ceiling(circleY + radius), rectangle.Bottom);
+            int left = Math.Max((int)Math.Floor(circleX - radius), rectangle.Left);
+            int right = Math.Min((int)Math.Ceiling(circleX + radius), rectangle.Right);
 
             // Check every point within the intersection bounds
             for (int y = top; y < bottom; y++)
@@ -273,10 +272,10 @@ namespace PixelEngine {
             centerY = 0;
             int total = 0;
 
-            int top = Math.Max((int)(circleY - radius), rectangle.Top);
-            int bottom = Math.Min((int)(circleY + radius), rectangle.Bottom);
-            int left = Math.Max((int)(circleX - radius), rectangle.Left);
-            int right = Math.Min((int)(circleX + radius), rectangle.Right);
+            int top = Math.Max((int)Math.Floor(circleY - radius), rectangle.Top);
+            int bottom = Math.Min((int)Math.Ceiling(circleY + radius), rectangle.Bottom);
+            int left = Math.Max((int)Math.Floor(circleX - radius), rectangle.Left);
+            int right = Math.Min((int)Math.Ceiling(circleX + radius), rectangle.Right);
 
             // Check every point within the intersection bounds
             for (int y = top; y < bottom; y++)

@@ -42,7 +42,7 @@ namespace PixelEngine
         public override void Update(float secondsElapsed)
         {
             // check to see if we're done w/ the sequence
-            if (currentStep == steps.Length)
+            if (currentStep >= steps.Length)
                 return;
 
             if (steps[currentStep].UpdateAction != null)
@@ -81,8 +81,8 @@ namespace PixelEngine
         /// </summary>
         public void NextStep()
         {
-            // Moving past the last step leaves currentStep equal to Length, which Update treats as
-            // finished; no StartAction runs.
+            // Moving past the last step leaves currentStep at or past Length, which Update treats
+            // as finished; no StartAction runs.
             ++currentStep;
 
             if (currentStep < steps.Length)

@@ -88,15 +88,14 @@ namespace PixelEngine
         }
 
         /// <summary>
-        /// Each Play creates a new GameObject and AudioSource, and the old one is no longer
-        /// referenced. Pause, Resume, IsPlaying and Stop affect only the latest source and throw if
-        /// Play has not been called.
+        /// The first Play creates the GameObject and AudioSource; a later Play restarts that same
+        /// source. Pause, Resume, IsPlaying and Stop throw if Play has not been called.
         /// </summary>
         public void Play()
         {
-            GameObject go = new GameObject("SoundEffectInstance");
-            go.transform.position = Camera.mainCamera.transform.position;
-            source = go.AddComponent<AudioSource>();
+            if (source == null)
+                source = new GameObject("SoundEffectInstance").AddComponent<AudioSource>();
+            source.transform.position = Camera.mainCamera.transform.position;
             source.clip = clip;
             source.volume = volume;
             source.loop = isLooped;

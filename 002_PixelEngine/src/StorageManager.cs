@@ -8,7 +8,7 @@ namespace PixelEngine
 
         bool isDisabled = false;
         /// <summary>
-        /// Starts out as resolved; Reset is the only place that clears it here.
+        /// Starts out as resolved; Reset clears it until the next Update.
         /// </summary>
         bool isResolved = true;
 
@@ -92,7 +92,7 @@ namespace PixelEngine
         /// </summary>
         public void Reset()
         {
-            // Nothing shown here sets isResolved back to true.
+            // The next Update resolves the storage location again.
             isResolved = false;
         }
 
@@ -100,6 +100,9 @@ namespace PixelEngine
         {
             if (isDisabled)
                 return;
+
+            // Unity's persistentDataPath is always there, so detection resolves at once.
+            isResolved = true;
         }
     }
 }

@@ -98,8 +98,7 @@ namespace PixelEngine
             {
                 text.Font = value;
 
-                // While SizeToText is set, CalculateTextSize leaves the measured size unchanged,
-                // so a new font or scale keeps the old sample size.
+                // While SizeToText is set, CalculateTextSize measures the sample in the new font.
                 CalculateTextSize();
             }
         }
@@ -172,7 +171,9 @@ namespace PixelEngine
         public void CalculateTextSize()
         {
             if (SizeToText != null)
-            { }
+            {
+                Font.MeasureString(new StringBuilder(SizeToText), out textWidth, out textHeight);
+            }
             else
             {
                 textWidth = text.Width;

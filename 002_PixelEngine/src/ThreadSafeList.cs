@@ -263,11 +263,11 @@ namespace PixelEngine
         /// </summary>
         public void RemoveFirst()
         {
-            // This count check is done before the lock is taken.
-            if (currentCount == 0) return;
-
             lock (lockObject)
             {
+                // The count is checked under the lock, so two callers cannot both take one node.
+                if (currentCount == 0) return;
+
                 nodePool.ReleaseObject(first);
                 if (last == first)
                 {
@@ -288,9 +288,9 @@ namespace PixelEngine
         /// </summary>
         public void RemoveLast()
         {
-            if (currentCount == 0) return;
             lock (lockObject)
             {
+                if (currentCount == 0) return;
                 nodePool.ReleaseObject(last);
                 if (last == first)
                 {
@@ -311,7 +311,10 @@ namespace PixelEngine
         /// </summary>
         public bool Contains(T value)
         {
-            return (FindByValue(value) != null);
+            lock (lockObject)
+            {
+                return (FindByValue(value) != null);
+            }
         }
 
         /// <summary>
@@ -338,7 +341,7 @@ namespace PixelEngine
         /// </summary>
         private ThreadSafeListNode<T> FindByValue(T value)
         {
-            // FindByValue takes no lock, so Contains runs without one.
+            // FindByValue takes no lock; its callers hold it.
             for (ThreadSafeListNode<T> node = this.first; node != null; node = node.Next)
             {
                 if (node.Value == value) return node;

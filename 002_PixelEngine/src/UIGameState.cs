@@ -47,6 +47,7 @@ namespace PixelEngine
 
             PixGame.Instance.UserInterface.RootUIElement = previousRoot;
             PixGame.Instance.UserInterface.PopActiveInputElement();
+            PixGame.Instance.UserInterface.NeedLayoutUpdate = true;
         }
 
     }//End class UIGameState

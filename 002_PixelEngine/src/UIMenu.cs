@@ -22,18 +22,19 @@ namespace PixelEngine {
 		public override void HandleInput(PixInputManager inputManager) {
 			if (children.Count > 0) {
 				children[selectedIndex].HandleInput(inputManager);
+				int startIndex = selectedIndex;
 
 				if (inputManager.WasClicked("MenuNext")) {
-					// Skips hidden children. If none are visible, this loop never ends.
+					// Skips hidden children. If none are visible, it stops back at the start.
 					do {
 						SelectIndex(selectedIndex + 1);
-					} while (!Children[selectedIndex].Visible);
+					} while (!Children[selectedIndex].Visible && selectedIndex != startIndex);
 				}
 
 				if (inputManager.WasClicked("MenuPrevious")) {
 					do {
 						SelectIndex(selectedIndex - 1);
-					} while (!Children[selectedIndex].Visible);
+					} while (!Children[selectedIndex].Visible && selectedIndex != startIndex);
 				}
 			}
 		}

@@ -55,6 +55,15 @@ namespace Ascent.Tests
             G.Place(840, 390);
             G.Step(2);
             Assert.False(G.InGame.SpeechVisible);
+
+            // A finish action can chain the next line: it stays up and its own action runs once.
+            int finished = 0;
+            G.InGame.SayText(G.Player, "One", 0, () => G.InGame.SayText(G.Player, "Two", 0, () => finished++));
+            G.InGame.CloseText();
+            Assert.True(G.InGame.SpeechVisible);
+            G.InGame.CloseText();
+            G.InGame.CloseText();
+            Assert.Equal(1, finished);
         }
 
         [Fact]
@@ -186,6 +195,21 @@ namespace Ascent.Tests
             G.Step(4 * 60);
             int pounds = G.Lines(mark).Count(l => l.Contains("play Pound"));
             Assert.InRange(pounds, 3, 6);
+
+            // Properties a room leaves out keep their defaults: a half-second clock, every pulse.
+            TileLib.LevelObjectProperties none = new TileLib.LevelObjectProperties();
+            ObjectSynchronizer clock = new ObjectSynchronizer();
+            clock.SetProperties(none);
+            clock.Update(0.3f);
+            Assert.Equal(0, clock.Pulse);
+            TileLib.LevelObjectProperties named = new TileLib.LevelObjectProperties();
+            named.PropertyList.Add(new TileLib.LevelObjectProperty { Key = "SynchronizerName", Value = "PounderClock" });
+            Pounder pounder = new Pounder();
+            pounder.SetProperties(named);
+            pounder.Update(1 / 60f);
+            Swarm swarm = new Swarm();
+            swarm.SetProperties(none);
+            Assert.Equal(28 * G.S, swarm.XRange);
         }
 
         [Fact]
@@ -226,6 +250,16 @@ namespace Ascent.Tests
             G.Step(600);
             Assert.InRange(G.Lines(mark).Count(l => l.Contains("play Bull ")), 4, 10);
             Assert.InRange(G.Lines(mark).Count(l => l.Contains("play BoulderThump")), 4, 10);
+
+            // A flying blob knocked down by a stone lands and stays down as a platform.
+            G.Restart(0, 1);
+            BlobFlying flyer = G.Objects<BlobFlying>().Single();
+            G.Step(2);
+            flyer.Collide(new Projectile { DX = 100 * G.S });
+            G.Step(90);
+            float landedY = flyer.Y;
+            G.Step(300);
+            Assert.Equal(landedY, flyer.Y);
 
             G.Restart(9, 0);
             G.Place(140 * 3, 214 * 3);

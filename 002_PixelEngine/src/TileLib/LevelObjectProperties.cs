@@ -63,20 +63,27 @@ namespace TileLib
         }
 
         /// <summary>
-        /// Invariant culture; 0 and false when the key is missing or not a number.
+        /// Invariant culture; false, with the caller's default left in value, when the key is
+        /// missing or not a number.
         /// </summary>
-        public bool TryGetProperty(string name, out int value)
+        public bool TryGetProperty(string name, ref int value)
         {
-            value = 0;
+            int parsed;
             string text = GetProperty(name);
-            return text != null && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+            if (text == null || !int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out parsed))
+                return false;
+            value = parsed;
+            return true;
         }
 
-        public bool TryGetProperty(string name, out float value)
+        public bool TryGetProperty(string name, ref float value)
         {
-            value = 0;
+            float parsed;
             string text = GetProperty(name);
-            return text != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            if (text == null || !float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed))
+                return false;
+            value = parsed;
+            return true;
         }
     }//End class LevelObjectProperties
 }
