@@ -58,18 +58,8 @@ namespace PixelEngine
             {
                 sizeToText = value;
 
-                if (value == null)
-                {
-                    CalculateTextSize();
-                }
-                else
-                {
-                    // Uses Font, so a font must be assigned before SizeToText is set.
-                    Font.MeasureString(
-                        new StringBuilder(SizeToText),
-                        out textWidth,
-                        out textHeight);
-                }
+                // A sample uses Font, so a font must be assigned before SizeToText is set.
+                CalculateTextSize();
             }
         }
 
