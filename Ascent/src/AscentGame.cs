@@ -37,7 +37,7 @@ namespace Ascent
 		public int RoomY { get; private set; }
 		public Room[,] Rooms { get; private set; }
 
-		public Room IntroRoomInital { get; private set; }
+		public Room IntroRoomInitial { get; private set; }
 		public Room IntroRoom { get; private set; }
 		public Room IntroRoomFinal { get; private set; }
 
@@ -370,7 +370,7 @@ namespace Ascent
 			Rooms[1, 0] = IntroRoom = Room.LoadRoom("Intro");
 			// The intro variants are kept outside the grid, so they are reached only through these
 			// properties. IntroRoom is also stored in the grid at [1, 0].
-			IntroRoomInital = Room.LoadRoom("IntroInitial");
+			IntroRoomInitial = Room.LoadRoom("IntroInitial");
 			IntroRoomFinal = Room.LoadRoom("IntroFinal");
 			Rooms[1, 1] = Room.LoadRoom("Credits1");
 			Rooms[1, 2] = Room.LoadRoom("Credits2");

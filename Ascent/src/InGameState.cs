@@ -356,7 +356,7 @@ namespace Ascent
                 AscentGame.Instance.Rooms[1, 0] = AscentGame.Instance.IntroRoom;
             }
             else {
-                AscentGame.Instance.Rooms[1, 0] = AscentGame.Instance.IntroRoomInital;
+                AscentGame.Instance.Rooms[1, 0] = AscentGame.Instance.IntroRoomInitial;
             }
 
             // Restore rooms visited.

@@ -146,7 +146,7 @@ namespace Ascent
             needCenter = true;
         }
 
-        void CalcluatePlayerPosition()
+        void CalculatePlayerPosition()
         {
             int x = (int)(InGameState.Instance.Player.MidX / AscentGame.TileSize);
             int y = (int)(InGameState.Instance.Player.MidY / AscentGame.TileSize);
@@ -305,7 +305,7 @@ namespace Ascent
                 }
             }
 
-            CalcluatePlayerPosition();
+            CalculatePlayerPosition();
             if (!calculateOnly)
             {
                 // The marker's alpha pulses between 0.2 and 0.8.

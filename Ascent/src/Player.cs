@@ -213,7 +213,7 @@ namespace Ascent
                 {
                     InGameState.Instance.ResetRoom();
 
-                    this.RestorCheckpoint();
+                    this.RestoreCheckpoint();
                 }
                 return;
             }
@@ -907,7 +907,7 @@ namespace Ascent
             dieSeconds = 1.5f;
         }
 
-        private void RestorCheckpoint()
+        private void RestoreCheckpoint()
         {
             Enabled = true;
             this.Visible = true;
