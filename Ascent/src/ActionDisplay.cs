@@ -20,12 +20,12 @@ namespace Ascent
             }
             else
             {
-                ImageElement icon2 = new ImageElement(icon) { VerticalAlignment = EVerticalAlignment.Center };
+                ImageElement iconElement = new ImageElement(icon) { VerticalAlignment = EVerticalAlignment.Center };
 				if (AscentGame.UseTouchInput)
 				{
-					icon2.Scale = PixGame.PixelScale;
+					iconElement.Scale = PixGame.PixelScale;
 				}
-                Children.Add(icon2);
+                Children.Add(iconElement);
             }
             actionText = new TextBlock() { HorizontalPadding = PixGame.PixelScale * 2, VerticalAlignment = EVerticalAlignment.Center };
             Children.Add(actionText);

@@ -408,7 +408,7 @@ namespace Ascent
 			Rooms[9, 3] = Room.LoadRoom("AirShrineAbove");
 			Rooms[9, 4] = Room.LoadRoom("GoalRight");
 
-			// The saved title-safe value is used when it exists. Otherwise a default constant is
+			// The saved title-safe value is used when it exists. Otherwise the default 0.9 is
 			// applied, and SetTitleSafePercent clamps it to 0.8..1.
 			if (DoScreenConfiguration)
 			{
@@ -418,7 +418,7 @@ namespace Ascent
 				}
 				else
 				{
-					SetTitleSafePercent(DefaultBaseSaturation);
+					SetTitleSafePercent(0.9f);
 				}
 			}
 

@@ -242,12 +242,12 @@ namespace Ascent
         {
             cameraTracksPlayer = true;
 
-            bool doSave = RestoreSave ();
+            bool hasSavedRoom = RestoreSave ();
 
             // The player must have its checkpoint position and be added to the scene before
             // SetRoom. On this first SetRoom there is no current room, so the room places the
             // player at its own checkpoint anyway.
-            if (doSave) {
+            if (hasSavedRoom) {
                 // Restore the checkpoint.
                 Instance.Player.X = PixSaveState.GetInt ("CheckpointX");
                 Instance.Player.Y = PixSaveState.GetInt ("CheckpointY");

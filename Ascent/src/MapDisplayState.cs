@@ -266,7 +266,7 @@ namespace Ascent
 
         private void DoDraw(bool calculateOnly)
         {
-            float fogAlpha = .6f;
+            float depth = .6f;
             int xOffset = (int)(ContentLayout.Offset.X + this.mapXOffset);
             int yOffset = (int)(ContentLayout.Offset.Y + this.mapYOffset);
             // If no room has been visited, min stays at MaxValue and max at MinValue, so the
@@ -299,7 +299,7 @@ namespace Ascent
                             destRect = srcRect;
                             destRect.X += xOffset;
                             destRect.Y += yOffset;
-                            PixGame.Instance.Scene.DrawImageAbsolute(mapImages[i, j], destRect.X, destRect.Y, fogAlpha, PixColor.White, scale / PixGame.PixelScale);
+                            PixGame.Instance.Scene.DrawImageAbsolute(mapImages[i, j], destRect.X, destRect.Y, depth, PixColor.White, scale / PixGame.PixelScale);
                         }
                     }
                 }
@@ -310,7 +310,7 @@ namespace Ascent
             {
                 // The marker's alpha pulses between 0.2 and 0.8.
                 float alpha = .5f + (float)Math.Sin(PixGame.Instance.TotalSecondsElapsed * 5.0f) * .3f;
-                PixGame.Instance.Scene.DrawImageAbsolute(playerImage, xOffset + playerX, yOffset + playerY, fogAlpha, new PixColor(1.0f, 1.0f, 1.0f, alpha));
+                PixGame.Instance.Scene.DrawImageAbsolute(playerImage, xOffset + playerX, yOffset + playerY, depth, new PixColor(1.0f, 1.0f, 1.0f, alpha));
             }
         }
     }

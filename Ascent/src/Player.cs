@@ -324,21 +324,21 @@ namespace Ascent
 
                 // Without the climb ability, upward climbing is cut to 10% and gravity stays on,
                 // so the hero slides down.
-                float breakForce = 1;
+                float brakeFactor = 1;
                 if (CanClimb)
                 {
                     this.Gravity = 0;
                 }
                 else
                 {
-                    breakForce = 0.1f;
+                    brakeFactor = 0.1f;
                 }
 
                 // The up/down axis is negated because negative DY moves the hero up the screen.
                 this.DY = -PixGame.InputManager.GetAxis("MoveUpDown") * climbSpeed;
 
                 if (this.DY < 0)
-                    this.DY *= breakForce;
+                    this.DY *= brakeFactor;
 
                 this.DX = climbSpeed * PixGame.InputManager.GetAxis("MoveLeftRight");
 
@@ -387,10 +387,10 @@ namespace Ascent
                 }
             }
 
-            float waterVelX = 0, waterVelY = 0;
+            float waterCenterX = 0, waterCenterY = 0;
 
             int waterAmount = 0;
-            AscentGame.Instance.CurrentRoom.AccumulateWaterCollision(this, imageMask, ref waterVelX, ref waterVelY, ref waterAmount);
+            AscentGame.Instance.CurrentRoom.AccumulateWaterCollision(this, imageMask, ref waterCenterX, ref waterCenterY, ref waterAmount);
 
 
             // Above the top or below the bottom of the layer, any water contact counts as full
@@ -787,26 +787,26 @@ namespace Ascent
             // perform physical collisions here
             while(true)
             {
-                float totalDX = 0;
-                float totalDY = 0;
+                float centerX = 0;
+                float centerY = 0;
                 int numCollisions = 0;
 
-                this.Scene.AccumulateIntersectionCenter(this, this.mask, "Obstacle", ref totalDX, ref totalDY, ref numCollisions, true);
+                this.Scene.AccumulateIntersectionCenter(this, this.mask, "Obstacle", ref centerX, ref centerY, ref numCollisions, true);
                
-                AscentGame.Instance.CurrentRoom.AccumulateCollisionCenter(this, mask, ref totalDX, ref totalDY, ref numCollisions);
+                AscentGame.Instance.CurrentRoom.AccumulateCollisionCenter(this, mask, ref centerX, ref centerY, ref numCollisions);
 
                 if (numCollisions == 0) 
                     break;
                 
                 collideFrames = 3;
 
-                totalDX /= numCollisions;
-                totalDY /= numCollisions;
+                centerX /= numCollisions;
+                centerY /= numCollisions;
 
                
 
-                float dx = ((int)this.X + (this.Width / 2)) - totalDX;
-                float dy = ((int)this.Y + (this.Height / 2)) - totalDY;
+                float dx = ((int)this.X + (this.Width / 2)) - centerX;
+                float dy = ((int)this.Y + (this.Height / 2)) - centerY;
 
                 // Compares the offsets normalised by the box size, so a wide hero is not biased
                 // toward horizontal resolution.
