@@ -35,8 +35,8 @@ namespace Ascent
         void BreakUp()
         {
             InGameState.Instance.PixelParticleSystem.EmitFromMask("Pixel",
-                (float)(int)X,
-                (float)(int)Y,
+                (int)X,
+                (int)Y,
                 0.1f,
                 mask, PixGame.PixelScale,
                 (int)Width, (int)Height);

@@ -103,20 +103,20 @@ namespace Ascent
 
                 ActionButton.HorizontalPadding = 4.0f * DPad.Scale;
                 ActionButton.VerticalPadding = 3.0f * DPad.Scale;
-                ((ActionButton.Child as ImageElement)).Scale = DPad.Scale;
+                (ActionButton.Child as ImageElement).Scale = DPad.Scale;
 
                 ShootButton.HorizontalPadding = 6.0f * DPad.Scale;
                 ShootButton.VerticalPadding = 3.0f * DPad.Scale;
-                ((ShootButton.Child as ImageElement)).Scale = DPad.Scale;
+                (ShootButton.Child as ImageElement).Scale = DPad.Scale;
 
                 jumpButton.HorizontalPadding = 4.0f * DPad.Scale;
                 jumpButton.VerticalPadding = 3.0f * DPad.Scale;
-                ((jumpButton.Child as ImageElement)).Scale = DPad.Scale;
+                (jumpButton.Child as ImageElement).Scale = DPad.Scale;
             }
 
             menuButton.HorizontalPadding = 4.0f * DPad.Scale;
             menuButton.VerticalPadding = 3.0f * DPad.Scale;
-            ((menuButton.Child as ImageElement)).Scale = DPad.Scale;
+            (menuButton.Child as ImageElement).Scale = DPad.Scale;
         }
     }
 }

@@ -30,8 +30,8 @@ namespace Ascent
             if (AscentGame.Instance.CurrentRoom.CheckCollision(this, Mask))
             {
                 InGameState.Instance.PixelParticleSystem.EmitFromMask("Pixel",
-                    (float)(int)X,
-                    (float)(int)Y,
+                    (int)X,
+                    (int)Y,
                     0.1f,
                     mask, PixGame.PixelScale,
                     (int)Width, (int)Height);

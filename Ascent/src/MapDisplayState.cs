@@ -289,10 +289,10 @@ namespace Ascent
                         srcRect = new Rectangle(i * AscentGame.TileWidth * scale, (AscentGame.Instance.Rooms.GetLength(1) - j - 1) * AscentGame.TileHeight * scale, AscentGame.TileWidth * scale, AscentGame.TileHeight * scale);
                         if (calculateOnly)
                         {
-                            minX = (float)Math.Min((float)srcRect.X, minX);
-                            maxX = (float)Math.Max((float)srcRect.Right, maxX);
-                            minY = (float)Math.Min((float)srcRect.Y, minY);
-                            maxY = (float)Math.Max((float)srcRect.Bottom, maxY);
+                            minX = Math.Min(srcRect.X, minX);
+                            maxX = Math.Max(srcRect.Right, maxX);
+                            minY = Math.Min(srcRect.Y, minY);
+                            maxY = Math.Max(srcRect.Bottom, maxY);
                         }
                         else
                         {

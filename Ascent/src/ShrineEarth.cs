@@ -52,7 +52,7 @@ namespace Ascent
                     new DialogInput { ButtonName = "ContinueOrBack", Text = "Continue", CloseOnInput = true }
                 );
                 // Without this close action the popup would stay on screen after Continue.
-                p.CloseAction = new Action(InGameState.Instance.ClosePopup);
+                p.CloseAction = InGameState.Instance.ClosePopup;
                 InGameState.Instance.ShowPopup(p);
             }
 

@@ -80,7 +80,7 @@ namespace Ascent
             {
                 // The bubble extends left with its tail corner at the speaker's right edge; the
                 // other branch puts it at the left edge.
-                this.X = (int)Speaker.BoundingBox.Right - ( Width - CornerTexelWidth);
+                this.X = Speaker.BoundingBox.Right - ( Width - CornerTexelWidth);
             }
             else
             {

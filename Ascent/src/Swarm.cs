@@ -157,7 +157,7 @@ namespace Ascent
             // Returns null when full; Update only calls it while below poolSize.
             if (critters.Count == poolSize) return null;
 
-            SwarmCritter critter = critterPool.ObtainObject() as SwarmCritter;
+            SwarmCritter critter = critterPool.ObtainObject();
             critter.Swarm = this;
             // Places the critter uniformly in the rectangle X plus or minus XRange, Y plus or
             // minus YRange.
