@@ -42,7 +42,6 @@ namespace Ascent
             if (text == null)
             {
                 Visible = false;
-                text = null;
             }
             else
             {

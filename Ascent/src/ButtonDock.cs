@@ -46,11 +46,10 @@ namespace Ascent
 				joyTouchDock.HorizontalAlignment = EHorizontalAlignment.Left;
 				joyTouchDock.VerticalAlignment = EVerticalAlignment.Top;
 				
-				Dock buttonDock = joyTouchDock;
-				Children.Add(buttonDock);
+				Children.Add(joyTouchDock);
 
 				imageWrapper = new UIElementWrapper();
-				buttonDock.Children.Add(imageWrapper);
+				joyTouchDock.Children.Add(imageWrapper);
 				padImage = new ImageElement("JoyTouchpad")
 				{
 					HorizontalAlignment = EHorizontalAlignment.Left,
@@ -67,7 +66,7 @@ namespace Ascent
 				PixGame.InputManager.AddAxis("MoveLeftRight", new JoyTouchpadAxis(joyTouchPad, EJoyToucpadAxisType.Horizontal));
 				PixGame.InputManager.AddAxis("MoveUpDown", new JoyTouchpadAxis(joyTouchPad, EJoyToucpadAxisType.Vertical));
 
-				buttonDock.Children.Add(JoyTouchPad);
+				joyTouchDock.Children.Add(JoyTouchPad);
 
 				HorizontalStack actionButtonStack = new HorizontalStack()
 				{
@@ -76,9 +75,9 @@ namespace Ascent
 					HorizontalPadding = PixGame.PixelScale,
 					VerticalPadding = DPad.Scale
 				};
-				actionButtonStack.Children.Add(ShootButton = shootButton = new DPadTouchButton("Shoot", "Shoot") { VerticalAlignment = EVerticalAlignment.Top });
+				actionButtonStack.Children.Add(ShootButton = new DPadTouchButton("Shoot", "Shoot") { VerticalAlignment = EVerticalAlignment.Top });
 				VerticalStack stack = new VerticalStack();
-				stack.Children.Add(ActionButton = actionButton = new DPadTouchButton("Action", "Action") { HorizontalAlignment = EHorizontalAlignment.Center, VerticalAlignment = EVerticalAlignment.Center });
+				stack.Children.Add(ActionButton = new DPadTouchButton("Action", "Action") { HorizontalAlignment = EHorizontalAlignment.Center, VerticalAlignment = EVerticalAlignment.Center });
 				stack.Children.Add(jumpButton = new DPadTouchButton("Jump", "Jump") { HorizontalAlignment = EHorizontalAlignment.Center, VerticalAlignment = EVerticalAlignment.Center });
 				actionButtonStack.Children.Add(stack);
 				Children.Add(actionButtonStack);

@@ -15,8 +15,7 @@ public class DPad : Dock
 	/// is not used.
 	/// </summary>
 	public static void ScaleToReferencePPI(int referencePPI, int pixelStep) {
-		float referenceScale = (float)PixGame.Instance.ScreenPPI / referencePPI;
-		Scale = referenceScale;
+		Scale = (float)PixGame.Instance.ScreenPPI / referencePPI;
 	}
 	/// <summary>
 	/// Scale is read only here, so a change takes effect only on pads built after it.

@@ -387,7 +387,7 @@ namespace Ascent
             {
                 if ((otherObject as Projectile).Speed > PixGame.PixelScale * 50)
                 {
-                    Gravity = Gravity = PixGame.PixelScale * 500;
+                    Gravity = PixGame.PixelScale * 500;
                     Animation.PlaySequence("Fall");
                     PixGame.Instance.PlaySound("Ribbit");
                     falling = true;

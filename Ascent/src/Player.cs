@@ -221,9 +221,6 @@ namespace Ascent
             // Speed before the physics step. Further down it sets the landing thump volume.
             float speed = (float)Math.Sqrt(DX * DX + DY * DY);
 
-            float previousX = this.X;
-            float previousY = this.Y;
-
             // Latched before this frame's collisions update collideFrames, so a fresh landing can
             // be detected further down.
             wasColliding = (collideFrames > 0);

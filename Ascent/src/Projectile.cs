@@ -71,19 +71,11 @@ namespace Ascent
                 if (normal != Vector2.Zero)
                     normal.Normalize();
 
-                //surface tangent
-                Vector2 tangent = new Vector2(-normal.Y, normal.X);
-
-                //intersect vec length
-                Vector2 intsectVec = new Vector2(centerX, centerY) - new Vector2(X + Width / 2f, Y + Height / 2f);
-                float distance = intsectVec.Length();
-
                 //velocity as a vector
                 Vector2 velocity = new Vector2(DX, DY);
 
                 //projected velocities
                 float normalVel = Vector2.Dot(velocity, normal);
-                float tangentVel = Vector2.Dot(velocity, tangent);
 
                 // Reverses the velocity along the normal and adds 40% or more of it on top, so the
                 // stone leaves with at least 0.4 of its inbound normal speed.
