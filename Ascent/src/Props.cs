@@ -228,7 +228,7 @@ namespace Ascent
 					InGameState.Instance.ShowPopup(message, PixGame.Instance.GetImage("SignBackdrop"), (Action)null);
 				}
 
-				// CH 2: Show context alert
+				// Show context alert
 				InGameState.Instance.ShowActionContext("Read Sign");
 			}
 		}
