@@ -32,7 +32,7 @@ namespace PixelEngine
                     bottomWrapHeight =
                     topWrapHeight =
                     rightWrapWidth =
-                    leftWrapWdith =
+                    leftWrapWidth =
                     value;
             }
         }

@@ -2,7 +2,7 @@ namespace PixelEngine
 {
     public interface IUISelectable
     {
-        bool IsHighLighted { get; set; }
+        bool IsHighlighted { get; set; }
         void Select();
     }
 }

@@ -100,12 +100,12 @@ namespace PixelEngine
         /// The drop goes only to the first visible child under the point; if no child is there, the
         /// result is null and this element does not accept the drop itself.
         /// </summary>
-        public override UIElement AcceptsDrop(object dropObject, Vector2 dropPostion)
+        public override UIElement AcceptsDrop(object dropObject, Vector2 dropPosition)
         {
-            UIElement child = FindChildContainingPoint(dropPostion);
+            UIElement child = FindChildContainingPoint(dropPosition);
             if(child != null)
             {
-                return child.AcceptsDrop(dropObject, dropPostion);
+                return child.AcceptsDrop(dropObject, dropPosition);
             }
             return null;
         }

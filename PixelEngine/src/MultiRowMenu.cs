@@ -69,7 +69,7 @@ namespace PixelEngine
             base.VisibilityChanged();
             if (SelectedItem != null)
             {
-                (SelectedItem as IUISelectable).IsHighLighted = true;
+                (SelectedItem as IUISelectable).IsHighlighted = true;
             }
         }
 
@@ -85,7 +85,7 @@ namespace PixelEngine
                     {
                         if (SelectedItem != null)
                         {
-                            (SelectedItem as IUISelectable).IsHighLighted = false;
+                            (SelectedItem as IUISelectable).IsHighlighted = false;
                         }
 
                         // Both indices come from the tapped element, so the keyboard selection
@@ -93,7 +93,7 @@ namespace PixelEngine
                         selectedRow = Children.IndexOf(hStack);
                         selectedRowIndex = hStack.Children.IndexOf(selectionInStack);
 
-                        (SelectedItem as IUISelectable).IsHighLighted = true;
+                        (SelectedItem as IUISelectable).IsHighlighted = true;
                         (SelectedItem as IUISelectable).Select();
 
                         // clear the pressed buttons
@@ -196,9 +196,9 @@ namespace PixelEngine
 
                 if (prev != null)
                 {
-                    (prev as IUISelectable).IsHighLighted = false;
+                    (prev as IUISelectable).IsHighlighted = false;
                 }
-                (SelectedItem as IUISelectable).IsHighLighted = true;
+                (SelectedItem as IUISelectable).IsHighlighted = true;
             }
 
             // The base handler runs after the selection has moved, so it sees the updated

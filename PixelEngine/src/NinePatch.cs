@@ -59,7 +59,7 @@ namespace PixelEngine
                 cornerHeight = image.Height / 3;
             }
 
-            leftWrapWdith = rightWrapWidth = cornerWidth;
+            leftWrapWidth = rightWrapWidth = cornerWidth;
             topWrapHeight = bottomWrapHeight = cornerHeight;
 
             UpdateRectangles();

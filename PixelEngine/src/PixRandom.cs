@@ -117,10 +117,10 @@ namespace PixelEngine
         /// length in the given range
         /// </summary>
         /// <param name="minLength">The minimum length</param>
-        /// <param name="maxLengh">The maximum length</param>
-        public Vector2 RandomVector(float minLength, float maxLengh)
+        /// <param name="maxLength">The maximum length</param>
+        public Vector2 RandomVector(float minLength, float maxLength)
         {
-            float length = minLength + Next() * (maxLengh - minLength);
+            float length = minLength + Next() * (maxLength - minLength);
             // The length draw happens before the angle draw; swapping them changes every seeded
             // sequence.
             return PixUtil.GetAngleUnitVector(Next() * MathHelper.TwoPi) * length;

@@ -12,7 +12,7 @@ namespace PixelEngine
             set { child = value; }
         }
 
-        protected float leftWrapWdith = 0;
+        protected float leftWrapWidth = 0;
         protected float rightWrapWidth = 0;
         protected float topWrapHeight = 0;
         protected float bottomWrapHeight = 0;
@@ -32,7 +32,7 @@ namespace PixelEngine
                 child.GetSize(out width, out height);
             }
 
-            width = width + (leftWrapWdith + rightWrapWidth);
+            width = width + (leftWrapWidth + rightWrapWidth);
             height = height + (topWrapHeight + bottomWrapHeight);
         }
 
@@ -45,8 +45,8 @@ namespace PixelEngine
             if (child != null && child.Visible)
             {
                 child.SetLayout(new UILayout(new Microsoft.Xna.Framework.Vector2(
-                    ContentLayout.Offset.X + leftWrapWdith, ContentLayout.Offset.Y + topWrapHeight),
-                    ContentLayout.Width - (leftWrapWdith + rightWrapWidth), ContentLayout.Height - (topWrapHeight + bottomWrapHeight), this.ContentLayout.Alpha * this.alpha));
+                    ContentLayout.Offset.X + leftWrapWidth, ContentLayout.Offset.Y + topWrapHeight),
+                    ContentLayout.Width - (leftWrapWidth + rightWrapWidth), ContentLayout.Height - (topWrapHeight + bottomWrapHeight), this.ContentLayout.Alpha * this.alpha));
             }
         }
 
