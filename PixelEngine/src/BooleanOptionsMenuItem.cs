@@ -1,19 +1,19 @@
 namespace PixelEngine {
 	/// <summary>
-	/// Toggles a bound bool property, showing text1 for false and text2 for true.
+	/// Toggles a bound bool property, showing offText for false and onText for true.
 	/// </summary>
 	public class BooleanOptionsMenuItem : OptionsMenuItem {
 		private object srcObject;
 		private string property;
 		private bool invert;
-		private string text1;
-		private string text2;
+		private string offText;
+		private string onText;
 
-		public BooleanOptionsMenuItem(string name, object srcObject, string property, string text1, string text2, bool invert) : base(name, true) {
+		public BooleanOptionsMenuItem(string name, object srcObject, string property, string offText, string onText, bool invert) : base(name, true) {
 			this.srcObject = srcObject;
 			this.property = property;
-			this.text1 = text1;
-			this.text2 = text2;
+			this.offText = offText;
+			this.onText = onText;
 			this.invert = invert;
 
 			// Puts the value text into the row, which the base constructor leaves out when its
@@ -35,16 +35,16 @@ namespace PixelEngine {
 			base.UpdateBinding();
 
 			bool value = GetValue();
-			// With invert set, the labels swap: a true property shows text1.
+			// With invert set, the labels swap: a true property shows offText.
 			if (invert) {
 				value = !value;
 			}
 
 			if (value) {
-				ValueText.Text = text2;
+				ValueText.Text = onText;
 			}
 			else {
-				ValueText.Text = text1;
+				ValueText.Text = offText;
 			}
 		}
 

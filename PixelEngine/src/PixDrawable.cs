@@ -55,14 +55,14 @@ namespace PixelEngine
                 // Rescales the current size by the ratio new/old, so a crop or custom size
                 // survives; e.g. 32 wide at scale 2 set to 3 gives 32 * 1.5 = 48. An old scale of
                 // 0 divides by zero and the size becomes infinity or NaN.
-                float diff = scale;
+                float oldScale = scale;
                 scale = value;
                 if (image != null)
                 {
-                    float scaleDiff = scale / diff;
+                    float scaleRatio = scale / oldScale;
 
-                    width *= scaleDiff;
-                    height *= scaleDiff;
+                    width *= scaleRatio;
+                    height *= scaleRatio;
                 }
             }
         }

@@ -50,7 +50,7 @@ namespace PixelEngine
         /// <summary>
         /// This counts down from TransitionSeconds to below zero while the transition runs.
         /// </summary>
-        private float transitionSecondsSoFar = 0;
+        private float transitionSecondsLeft = 0;
 
         public PixGameState()
         {
@@ -80,15 +80,15 @@ namespace PixelEngine
         /// </summary>
         internal bool UpdateTransitionInternal(float secondsElapsed)
         {
-            transitionSecondsSoFar -= secondsElapsed;
-            if (transitionSecondsSoFar < 0)
+            transitionSecondsLeft -= secondsElapsed;
+            if (transitionSecondsLeft < 0)
             {
                 return false;
             }
 
             // The fraction of the transition still to run, from 1 down to 0. For example, 0.25 s
             // remaining of a 1 s transition gives 0.25.
-            return UpdateTransition(transitionSecondsSoFar / transitionSeconds);
+            return UpdateTransition(transitionSecondsLeft / transitionSeconds);
 
         }//End method UpdateTransitionInternal
 
@@ -104,7 +104,7 @@ namespace PixelEngine
         /// </summary>
         public virtual void BeginTransition()
         {
-            transitionSecondsSoFar = transitionSeconds;
+            transitionSecondsLeft = transitionSeconds;
         }//End method BeginTransition
         
         public virtual void Stop()
