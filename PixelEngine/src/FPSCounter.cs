@@ -51,7 +51,7 @@ namespace PixelEngine
             // example, 16 frames of 1/60 s come to 0.267 s, giving an average of 60 FPS.
             if (secondsElapsedInWindow > windowSeconds)
             {
-                float average = secondsElapsedInWindow / (float)framesInWindow;
+                float average = secondsElapsedInWindow / framesInWindow;
 
                 averageFPS = 1 / average;
                 // This comes from the single slowest frame, so it shows the lowest instant rate in

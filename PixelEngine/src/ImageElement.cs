@@ -112,9 +112,9 @@ namespace PixelEngine
             // The alpha replaces the color's own alpha, so Color.A has no effect. For example,
             // layout alpha 1 and alpha 0.5 give 127.
             drawable.Color = new PixColor(
-                (int)color.R,
-                (int)color.G,
-                (int)color.B,
+                color.R,
+                color.G,
+                color.B,
                 (int)((ContentLayout.Alpha * alpha) * 255));
         }
 

@@ -51,7 +51,7 @@ namespace PixelEngine
                     int xPixel = x * drawPixelSize;
                     int yPixel = y * drawPixelSize;
 
-                    Emit(particleType, xPixel + xOffset, yPixel + yOffset, (float).5, pixel);
+                    Emit(particleType, xPixel + xOffset, yPixel + yOffset, .5f, pixel);
                 }
             }
         }

@@ -78,7 +78,7 @@ namespace PixelEngine
         //request to obtain an object from the pool
         public PixObject ObtainPixObject()
         {
-            return ObtainObject() as PixObject;
+            return ObtainObject();
 
         }//End method ObtainPixObject
 

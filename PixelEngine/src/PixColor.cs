@@ -81,14 +81,14 @@ namespace PixelEngine
 		{
 			// Casting to byte truncates, and values above 255 are not clamped to 255 before the
 			// cast. Alpha is left unchanged.
-			return new PixColor((byte)((float)c.R * value), (byte)((float)c.G * value), (byte)((float)c.B * value), c.A);
+			return new PixColor((byte)(c.R * value), (byte)(c.G * value), (byte)(c.B * value), c.A);
 		}
 
 		public static PixColor FromNonPremultiplied(PixColor c)
 		{
 			// Premultiplies: e.g. R=200, A=128 gives alpha about 0.502 and R = 100.
-			float alpha = (float)(c.A / 255f);
-			return new PixColor((byte)((float)c.R * alpha), (byte)((float)c.G * alpha), (byte)((float)c.B * alpha), c.A);
+			float alpha = c.A / 255f;
+			return new PixColor((byte)(c.R * alpha), (byte)(c.G * alpha), (byte)(c.B * alpha), c.A);
 		}
 
 		public static PixColor FromHSV(double h, double s, double v)
@@ -110,7 +110,7 @@ namespace PixelEngine
 				// yields black.
 				double sector = h / 60.0;
 				int sectorIndex = (int)Math.Floor(sector);
-				double fraction = sector - (double)sectorIndex;
+				double fraction = sector - sectorIndex;
 				double p = v * (1.0 - s);
 				double q = v * (1.0 - s * fraction);
 				double t = v * (1.0 - s * (1.0 - fraction));
@@ -192,7 +192,7 @@ namespace PixelEngine
 
 		public static PixColor Lerp(PixColor color1, PixColor color2, float lerp)
 		{
-			return new PixColor((int)PixUtil.Lerp((float)color1.R, (float)color2.R, lerp), (int)PixUtil.Lerp((float)color1.G, (float)color2.G, lerp), (int)PixUtil.Lerp((float)color1.B, (float)color2.B, lerp), (int)PixUtil.Lerp((float)color1.A, (float)color2.A, lerp));
+			return new PixColor((int)PixUtil.Lerp(color1.R, color2.R, lerp), (int)PixUtil.Lerp(color1.G, color2.G, lerp), (int)PixUtil.Lerp(color1.B, color2.B, lerp), (int)PixUtil.Lerp(color1.A, color2.A, lerp));
 		}
 
 		public override string ToString()

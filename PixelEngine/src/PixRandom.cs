@@ -66,7 +66,7 @@ namespace PixelEngine
             seed = (16807 * seed) % UInt32.MaxValue;
             // Dividing by UInt32.MaxValue gives a value in [0, 1]; float rounding can make a seed
             // close to the max return exactly 1.
-            return (float)seed / (float)UInt32.MaxValue;
+            return (float)seed / UInt32.MaxValue;
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace PixelEngine
         {
             // Truncates toward zero, so a positive maxValue gives 0..maxValue-1 except in the rare
             // case Next() rounds to 1. Example: 0.73 * 10 gives 7.
-            return (int)(Next() * (float)maxValue);
+            return (int)(Next() * maxValue);
         }
 
         /// <summary>

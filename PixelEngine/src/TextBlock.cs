@@ -137,9 +137,9 @@ namespace PixelEngine
             // Layout alpha scales the base alpha. For example, A 255 at layout alpha 0.5 gives
             // 127.
             text.Color = new PixColor(
-                (int)baseColor.R,
-                (int)baseColor.G,
-                (int)baseColor.B,
+                baseColor.R,
+                baseColor.G,
+                baseColor.B,
                 (int)(baseColor.A * ContentLayout.Alpha));
 
             // Position is also refreshed here, which is why UpdateContentLayout calls this method.
