@@ -14,8 +14,7 @@ namespace PixelEngine
         /// </summary>
         public void AddSorted(T value)
         {
-            object _lock = lockObject;
-            lock (_lock)
+            lock (lockObject)
             {
                 ThreadSafeListNode<T> newNode = nodePool.GetNode();
                 newNode.Value = value;

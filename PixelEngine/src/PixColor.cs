@@ -98,10 +98,9 @@ namespace PixelEngine
 			double blue = 0.0;
 			if (s == 0.0)
 			{
-				double gray = v;
-				blue = gray;
-				green = gray;
-				red = gray;
+				blue = v;
+				green = v;
+				red = v;
 			}
 			else
 			{

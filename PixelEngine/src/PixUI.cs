@@ -232,11 +232,7 @@ namespace PixelEngine
         {
             if (activeInputUIElement != null)
             {
-                // Held in a local so the element that started handling input is the one used, even
-                // if HandleInput changes the active element.
-                UIElement copy = activeInputUIElement;
-
-                copy.HandleInput(PixGameBase.InputManager);
+                activeInputUIElement.HandleInput(PixGameBase.InputManager);
             }
         }
 

@@ -11,13 +11,10 @@ namespace PixelEngine
         {
             set
             {
-                string credit = null;
                 // Every assignment appends to the existing text; a second assignment does not
                 // replace earlier credits.
-                foreach (var s in value)
+                foreach (string credit in value)
                 {
-                    credit = s;
-
                     this.creditText.Append(credit);
                     this.creditText.Append('\n');
                 }

@@ -37,10 +37,8 @@ namespace PixelEngine
         {
             float height = 0;
             int numGreedy = 0;
-            UIElement child;
-            foreach (UIElement ui in children)
+            foreach (UIElement child in children)
             {
-                child = ui;
                 if (!child.Visible)
                     continue;
                 float x, y;
@@ -57,9 +55,8 @@ namespace PixelEngine
             float leftOverHeight = (ContentLayout.Height - height)/numGreedy;
 
             float curOffset = 0;
-            foreach (UIElement ui in children)
+            foreach (UIElement child in children)
             {
-                child = ui;
                 if (!child.Visible)
                     continue;
                 float x, y;
