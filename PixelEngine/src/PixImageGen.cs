@@ -11,7 +11,7 @@ namespace PixelEngine
         public static PixImage CreateSinglePixelImage(PixColor color)
         {
             PixColor[] data = new PixColor[1];
-            // With a one-pixel array, passing 1 as the height puts (0,0) at index 0.
+            // With a one-pixel array, passing 1 as the width puts (0,0) at index 0.
             SetTexturePixel(ref data, 1, 0, 0, color);
             return PixImage.FromColorData(data, 1, 1);
 

@@ -375,7 +375,7 @@ namespace PixelEngine
                     dragImage,
                     dragImageXOffset - dragImage.Width / 2,
                     dragImageYOffset - dragImage.Height / 2,
-                    0,
+                    FrontDepth,
                     PixColor.White);
             }
         }
