@@ -4,6 +4,7 @@ using System.IO;
 using TileLib;
 using PixelEngine;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 
 namespace Ascent
 {
@@ -146,20 +147,20 @@ namespace Ascent
 			// Input
 			PixGameBase.InputManager.AddDefaultMappings();
 
-			PixGameBase.InputManager.AddMapping("Left", new ButtonMapping(Buttons.LeftStickLeft, Buttons.DPadLeft));
-			PixGameBase.InputManager.AddMapping("Right", new ButtonMapping(Buttons.LeftStickRight, Buttons.DPadRight));
-			PixGameBase.InputManager.AddMapping("Up", new ButtonMapping(Buttons.LeftStickUp, Buttons.DPadUp));
-			PixGameBase.InputManager.AddMapping("Down", new ButtonMapping(Buttons.LeftStickDown, Buttons.DPadDown));
+			PixGameBase.InputManager.AddMapping("Left", new ButtonMapping(Buttons.LeftThumbstickLeft, Buttons.DPadLeft));
+			PixGameBase.InputManager.AddMapping("Right", new ButtonMapping(Buttons.LeftThumbstickRight, Buttons.DPadRight));
+			PixGameBase.InputManager.AddMapping("Up", new ButtonMapping(Buttons.LeftThumbstickUp, Buttons.DPadUp));
+			PixGameBase.InputManager.AddMapping("Down", new ButtonMapping(Buttons.LeftThumbstickDown, Buttons.DPadDown));
 			PixGameBase.InputManager.AddMapping("Jump", new ButtonMapping(Buttons.A));
 			PixGameBase.InputManager.AddMapping("Action", new ButtonMapping(Buttons.Y));
 			PixGameBase.InputManager.AddMapping("Shoot", new ButtonMapping(Buttons.X));
 			PixGameBase.InputManager.AddMapping("Stomp", new ButtonMapping(Buttons.B));
 			PixGameBase.InputManager.AddMapping("ShowMap", new ButtonMapping(Buttons.Back));
 			PixGameBase.InputManager.AddMapping("ShowPauseMenu", new ButtonMapping(Buttons.Start));
-			PixGameBase.InputManager.AddMapping("CameraRight", new ButtonMapping(Buttons.RightStickRight));
-			PixGameBase.InputManager.AddMapping("CameraLeft", new ButtonMapping(Buttons.RightStickLeft));
-			PixGameBase.InputManager.AddMapping("CameraUp", new ButtonMapping(Buttons.RightStickUp));
-			PixGameBase.InputManager.AddMapping("CameraDown", new ButtonMapping(Buttons.RightStickDown));
+			PixGameBase.InputManager.AddMapping("CameraRight", new ButtonMapping(Buttons.RightThumbstickRight));
+			PixGameBase.InputManager.AddMapping("CameraLeft", new ButtonMapping(Buttons.RightThumbstickLeft));
+			PixGameBase.InputManager.AddMapping("CameraUp", new ButtonMapping(Buttons.RightThumbstickUp));
+			PixGameBase.InputManager.AddMapping("CameraDown", new ButtonMapping(Buttons.RightThumbstickDown));
 			PixGameBase.InputManager.AddMapping("VisitWebsite", new ButtonMapping(Buttons.Y));
 
 			PixGameBase.InputManager.AddMapping("Left", new KeyMapping(PixInputKey.Left));

@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework.Input;
 using UnityEngine;
 
 namespace PixelEngine
@@ -113,14 +114,14 @@ namespace PixelEngine
                 case Buttons.DPadDown: return Input.GetAxis("Axis DPad Vertical") < -DirectionThreshold;
                 case Buttons.DPadLeft: return Input.GetAxis("Axis DPad Horizontal") < -DirectionThreshold;
                 case Buttons.DPadRight: return Input.GetAxis("Axis DPad Horizontal") > DirectionThreshold;
-                case Buttons.LeftStickUp: return leftStickY.GetValue(null) > DirectionThreshold;
-                case Buttons.LeftStickDown: return leftStickY.GetValue(null) < -DirectionThreshold;
-                case Buttons.LeftStickLeft: return leftStickX.GetValue(null) < -DirectionThreshold;
-                case Buttons.LeftStickRight: return leftStickX.GetValue(null) > DirectionThreshold;
-                case Buttons.RightStickUp: return rightStickY.GetValue(null) > DirectionThreshold;
-                case Buttons.RightStickDown: return rightStickY.GetValue(null) < -DirectionThreshold;
-                case Buttons.RightStickLeft: return rightStickX.GetValue(null) < -DirectionThreshold;
-                case Buttons.RightStickRight: return rightStickX.GetValue(null) > DirectionThreshold;
+                case Buttons.LeftThumbstickUp: return leftStickY.GetValue(null) > DirectionThreshold;
+                case Buttons.LeftThumbstickDown: return leftStickY.GetValue(null) < -DirectionThreshold;
+                case Buttons.LeftThumbstickLeft: return leftStickX.GetValue(null) < -DirectionThreshold;
+                case Buttons.LeftThumbstickRight: return leftStickX.GetValue(null) > DirectionThreshold;
+                case Buttons.RightThumbstickUp: return rightStickY.GetValue(null) > DirectionThreshold;
+                case Buttons.RightThumbstickDown: return rightStickY.GetValue(null) < -DirectionThreshold;
+                case Buttons.RightThumbstickLeft: return rightStickX.GetValue(null) < -DirectionThreshold;
+                case Buttons.RightThumbstickRight: return rightStickX.GetValue(null) > DirectionThreshold;
             }
 
             return false;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Microsoft.Xna.Framework.Input;
 using UnityEngine;
 
 namespace PixelEngine
@@ -86,19 +87,19 @@ namespace PixelEngine
         public void AddDefaultMappings()
         {
             AddMapping("MenuUp", new KeyMapping(PixInputKey.Up));
-            AddMapping("MenuUp", new ButtonMapping(Buttons.LeftStickUp, Buttons.DPadUp));
+            AddMapping("MenuUp", new ButtonMapping(Buttons.LeftThumbstickUp, Buttons.DPadUp));
             AddMapping("MenuDown", new KeyMapping(PixInputKey.Down));
-            AddMapping("MenuDown", new ButtonMapping(Buttons.LeftStickDown, Buttons.DPadDown));
+            AddMapping("MenuDown", new ButtonMapping(Buttons.LeftThumbstickDown, Buttons.DPadDown));
             AddMapping("MenuLeft", new KeyMapping(PixInputKey.Left));
-            AddMapping("MenuLeft", new ButtonMapping(Buttons.LeftStickLeft, Buttons.DPadLeft));
+            AddMapping("MenuLeft", new ButtonMapping(Buttons.LeftThumbstickLeft, Buttons.DPadLeft));
             AddMapping("MenuRight", new KeyMapping(PixInputKey.Right));
-            AddMapping("MenuRight", new ButtonMapping(Buttons.LeftStickRight, Buttons.DPadRight));
+            AddMapping("MenuRight", new ButtonMapping(Buttons.LeftThumbstickRight, Buttons.DPadRight));
 
             // Vertical lists (UIMenu) step with Next and Previous.
             AddMapping("MenuNext", new KeyMapping(PixInputKey.Down));
-            AddMapping("MenuNext", new ButtonMapping(Buttons.LeftStickDown, Buttons.DPadDown));
+            AddMapping("MenuNext", new ButtonMapping(Buttons.LeftThumbstickDown, Buttons.DPadDown));
             AddMapping("MenuPrevious", new KeyMapping(PixInputKey.Up));
-            AddMapping("MenuPrevious", new ButtonMapping(Buttons.LeftStickUp, Buttons.DPadUp));
+            AddMapping("MenuPrevious", new ButtonMapping(Buttons.LeftThumbstickUp, Buttons.DPadUp));
 
             AddMapping("MenuSelect", new KeyMapping(PixInputKey.Enter, PixInputKey.Space, PixInputKey.X));
             AddMapping("MenuSelect", new ButtonMapping(Buttons.A));

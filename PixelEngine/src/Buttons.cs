@@ -1,9 +1,0 @@
-namespace PixelEngine
-{
-    public enum Buttons
-    {
-        A, B, X, Y, Back, Start, DPadUp, DPadDown, DPadLeft, DPadRight,
-        LeftStickUp, LeftStickDown, LeftStickLeft, LeftStickRight,
-        RightStickUp, RightStickDown, RightStickLeft, RightStickRight
-    }
-}
