@@ -74,7 +74,7 @@ namespace Ascent
                 //velocity as a vector
                 Vector2 velocity = new Vector2(DX, DY);
 
-                //projected velocities
+                //velocity projected on the normal
                 float normalVel = Vector2.Dot(velocity, normal);
 
                 // Reverses the velocity along the normal and adds 40% or more of it on top, so the

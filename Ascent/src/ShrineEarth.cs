@@ -1,4 +1,3 @@
-using System;
 using PixelEngine;
 
 namespace Ascent
